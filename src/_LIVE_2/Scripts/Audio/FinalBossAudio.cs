@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class FinalBossAudio : MonoBehaviour
+{
+	void Start()
+	{
+	}
+
+	void Update() 
+	{ 
+	}
+}

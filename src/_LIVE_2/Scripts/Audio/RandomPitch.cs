@@ -1,0 +1,15 @@
+using UnityEngine; 
+using System; 
+
+public class RandomPitch : MonoBehaviour
+{
+	void Start()
+	{
+		
+	}
+
+	void Update() 
+	{
+		GetComponent<AudioSource>().pitch = UnityEngine.Random.Range(.85f, 1.15f);
+	}
+}
