@@ -84,8 +84,8 @@ public class Generator : MonoBehaviour {
 				player.GetComponent<VitalManager>().Reset();
 				player.GetComponent<SpellManager>().ClearSpells();
 				player.GetComponent<SpellManager>().ClearSpellIcons();
-				if(GameObject.Find("Spell_Effect_Ancient_Armor_PREFAB") != null){
-					Destroy(GameObject.Find("Spell_Effect_Ancient_Armor_PREFAB"));
+				if(GameObject.Find("Spell_Effect_Ancient_Armor_PREFAB(Clone)") != null){
+					Destroy(GameObject.Find("Spell_Effect_Ancient_Armor_PREFAB(Clone)"));
 				}
 			}
 			GameObject.Find("xxxPickUpManager").GetComponent<PickUpManager>().ClearPickUps();

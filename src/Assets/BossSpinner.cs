@@ -205,7 +205,7 @@ public class BossSpinner : MonoBehaviour {
 		
 		if (!staggering) {
 			if (vitalScript.curHP > vitalScript.maxHP/2 && !flashing) {spinnerModel.GetComponent<Renderer>().material = normalMaterial;}
-			if (vitalScript.curHP <= vitalScript.maxHP/2 && !flashing) {spinnerModel.GetComponent<Renderer>().material = normalMaterial;}
+			if (vitalScript.curHP <= vitalScript.maxHP/2 && !flashing) {spinnerModel.GetComponent<Renderer>().material = midMaterial;}
 		}
 		
 		}

@@ -1044,6 +1044,31 @@ public class OptionsMenu : MonoBehaviour {
             neutralCircleColor = new Color(.85f, .65f, 0, 1f);
         }
         
+        if (colorNumber4 == 0)
+        {
+            spBarColor = new Color(0f, .75f, 0.15f, 1f);
+        }
+        if (colorNumber4 == 1)
+        {
+            spBarColor = new Color(0f, 0.5f, 1f, 1f);
+        }
+        if (colorNumber4 == 2)
+        {
+            spBarColor = new Color(0f, 0.85f, 0.85f, 1f);
+        }
+        if (colorNumber4 == 3)
+        {
+            spBarColor = new Color(0.85f, 0f, 0.85f, 1f);
+        }
+        if (colorNumber4 == 4)
+        {
+            spBarColor = new Color(1f, .1f, 0f, 1f);
+        }
+        if (colorNumber4 == 5)
+        {
+            spBarColor = new Color(.85f, .65f, 0, 1f);
+        }
+        
         if (colorNumber5 == 0)
         {
             magicBarColor = new Color(0f, .75f, 0.15f, 1f);

@@ -81,6 +81,7 @@ public class SaveManager : MonoBehaviour {
         data.colorNumber = optionsScript.colorNumber;
         data.colorNumber2 = optionsScript.colorNumber2;
         data.colorNumber3 = optionsScript.colorNumber3;
+        data.colorNumber4 = optionsScript.colorNumber4;
         data.colorNumber5 = optionsScript.colorNumber5;
         data.menuSoundsOn = optionsScript.menuSoundsOn;
 		
@@ -186,6 +187,7 @@ public class SaveManager : MonoBehaviour {
         optionsScript.colorNumber = data.colorNumber;
         optionsScript.colorNumber2 = data.colorNumber2;
         optionsScript.colorNumber3 = data.colorNumber3;
+        optionsScript.colorNumber4 = data.colorNumber4;
         optionsScript.colorNumber5 = data.colorNumber5;
         optionsScript.menuSoundsOn = data.menuSoundsOn;
 		
@@ -337,6 +339,7 @@ class SaveData
     public int colorNumber;
     public int colorNumber2;
     public int colorNumber3;
+    public int colorNumber4;
     public int colorNumber5;
     public bool menuSoundsOn;
 

@@ -83,7 +83,7 @@ public class SoulShock : MonoBehaviour
 
         if (other.tag == "Boss" && spawned == false)
         {
-            if (other.name == "Guardian_Spinner")
+            if (other.name == "Guardian_Spinner1")
             {
                 spinnerScript = GetComponent<BossSpinner>();
                 enemyVitalCircleScript = other.GetComponent<BossSpinner>().circle.GetComponent<VitalCircle>();

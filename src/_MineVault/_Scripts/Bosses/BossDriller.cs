@@ -270,7 +270,7 @@ public class BossDriller : MonoBehaviour {
 				}
 				
 				if ((vitalScript.curHP <= vitalScript.maxHP / 2) && !flashing) {
-					drillerModel.renderer.material = normalMaterial;
+					drillerModel.renderer.material = midMaterial;
 				}
 			}
 		}
@@ -330,7 +330,7 @@ public class BossDriller : MonoBehaviour {
 			Instantiate (key, transform.position, Quaternion.identity);
 			Instantiate (boom2, transform.position, Quaternion.identity);
 			
-			narrationManagerScript.BoomerWinLines ();
+			narrationManagerScript.DrillerWinLines ();
 			
 			allDoors = GameObject.FindGameObjectsWithTag ("Door");
 			foreach (GameObject o in allDoors) {
@@ -374,7 +374,7 @@ public class BossDriller : MonoBehaviour {
 			Instantiate (key, transform.position, Quaternion.identity);
 			Instantiate (boom2, transform.position, Quaternion.identity);
 			
-			narrationManagerScript.BoomerWinLines ();
+			narrationManagerScript.DrillerWinLines ();
 			
 			allDoors = GameObject.FindGameObjectsWithTag ("Door");
 			foreach (GameObject o in allDoors) {
@@ -419,7 +419,7 @@ public class BossDriller : MonoBehaviour {
 			Instantiate (key, transform.position, Quaternion.identity);
 			Instantiate (boom2, transform.position, Quaternion.identity);
 			
-			narrationManagerScript.BoomerWinLines ();
+			narrationManagerScript.DrillerWinLines ();
 			
 			allDoors = GameObject.FindGameObjectsWithTag ("Door");
 			foreach (GameObject o in allDoors) {
@@ -463,7 +463,7 @@ public class BossDriller : MonoBehaviour {
 			Instantiate (key, transform.position, Quaternion.identity);
 			Instantiate (boom2, transform.position, Quaternion.identity);
 			
-			narrationManagerScript.BoomerWinLines ();
+			narrationManagerScript.DrillerWinLines ();
 			
 			allDoors = GameObject.FindGameObjectsWithTag ("Door");
 			foreach (GameObject o in allDoors) {

@@ -205,7 +205,7 @@ public class BossGasser : MonoBehaviour  {
 					gasserModel.renderer.material = normalMaterial;
 				}
 				if(vitalScript.curHP <= vitalScript.maxHP/2 && flashing == false){
-					gasserModel.renderer.material = normalMaterial;
+					gasserModel.renderer.material = midMaterial;
 				}
 			}
 		}
@@ -247,7 +247,7 @@ public class BossGasser : MonoBehaviour  {
 		yield return new WaitForSeconds(4.8f);
 		Instantiate(boom2, transform.position, Quaternion.identity);
 		Instantiate(key, transform.position, Quaternion.identity);
-		narrationManagerScript.BoomerWinLines();
+		narrationManagerScript.GasserWinLines();
 		allDoors = GameObject.FindGameObjectsWithTag("Door");
 		foreach (GameObject door in allDoors) {
 			if(door != null){

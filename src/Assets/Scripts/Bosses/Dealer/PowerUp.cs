@@ -526,6 +526,7 @@ public class PowerUp : MonoBehaviour
 							}
 						}
 					}
+					passiveScript.passivePool.RemoveAt(i);
 				}
 			}
 			gavePassive = true;

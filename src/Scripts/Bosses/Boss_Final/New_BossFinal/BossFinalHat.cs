@@ -364,7 +364,7 @@ public class BossFinalHat : MonoBehaviour
 
 				if(vitalScript.curHP <= vitalScript.maxHP/2 && !flashing)
 				{
-					finalHatModel.renderer.material = normalMaterial;
+					finalHatModel.renderer.material = midMaterial;
 				}
 			}
 		}
@@ -458,7 +458,7 @@ public class BossFinalHat : MonoBehaviour
 		Instantiate (boom2, transform.position, Quaternion.identity);
 		Instantiate (key, transform.position, Quaternion.identity);
 
-		narrationManagerScript.BoomerWinLines();
+		narrationManagerScript.FinalBossWinLines();
 
 		allDoors = GameObject.FindGameObjectsWithTag("Door");
 		
