@@ -33,7 +33,6 @@ namespace Pathfinding
 	public class Path { }
 	public class NavGraph { }
 	public struct Int3 { }
-	public class ModifierData { }
 	public struct GraphHitInfo { }
 	public class GraphUpdateObject { }
 	public struct Progress { }
