@@ -43,8 +43,11 @@ namespace UnityEngine
 
 		public static Object[] FindObjectsOfType(Type type)
 		{
-			return World.SceneObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.components)
-				.Where(c => type.IsInstanceOfType(c)).ToArray<Object>();
+			var found = World.SceneObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.components)
+				.Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray();
+			var typed = Array.CreateInstance(type, found.Length);
+			Array.Copy(found, typed, found.Length);
+			return (Object[])typed;
 		}
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectsOfType(typeof(T)).FirstOrDefault(); }
 	}

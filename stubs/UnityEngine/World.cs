@@ -206,17 +206,24 @@ namespace UnityEngine
 		{
 			frameCount++;
 			Time.Advance(1f / FrameRate);
-			var live = scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
-			foreach (MonoBehaviour b in live)
-				if (!b.started && b.awoken && b.isEnabled && !b.destroyed && b.gameObject.activeInHierarchy) { b.started = true; Call(b, "Start"); }
+			var live = StartPending();
 			Each(live, "Update");
 			RunCoroutines(false);
 			Each(live, "LateUpdate");
+			StartPending();
 			Triggers();
 			Each(live, "OnGUI");
 			RunCoroutines(true);
 			foreach (var d in destroyQueue.Where(d => d.Value <= Time.time).ToList()) { destroyQueue.Remove(d); DestroyNow(d.Key); }
 			Input.EndFrame();
+		}
+		/// <summary>Start, once, for the scripts that have not had it: before their first Update or physics step.</summary>
+		static List<MonoBehaviour> StartPending()
+		{
+			var live = scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+			foreach (MonoBehaviour b in live)
+				if (!b.started && b.awoken && b.isEnabled && !b.destroyed && b.gameObject.activeInHierarchy) { b.started = true; Call(b, "Start"); }
+			return live;
 		}
 		static void Each(List<MonoBehaviour> live, string message)
 		{

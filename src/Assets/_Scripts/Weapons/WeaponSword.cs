@@ -1,9 +1,438 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 public class WeaponSword : MonoBehaviour {
 
 	public bool enemyInRange;
 	public bool canHit = true;
 	public int damage = 1;
+
+	//how long one swing takes: the sword hits once per swing
+	public float hitCooldown = 0.7f;
+
+	public GameObject player;
+	public GameObject areaAttackEffect;
+
+	//the enemies, containers, bosses and shrines in the cone
+	public List<Collider> inCone = new List<Collider>();
+
+	private PlayerAnimations playerAnimScript;
+	private VitalManager playerVitalScript;
+	private SpellManager spellScript;
+	private PassiveManager passiveScript;
+	private DealManager dealScript;
+	private SwordAudio swordAudioScript;
+
+	// Use this for initialization
+	void Start () {
+		player = transform.parent.gameObject;
+
+		playerAnimScript = player.GetComponent<PlayerAnimations>();
+		playerVitalScript = player.GetComponent<VitalManager>();
+		spellScript = player.GetComponent<SpellManager>();
+		passiveScript = player.GetComponent<PassiveManager>();
+
+		dealScript = GameObject.Find("DealCanvas").GetComponent<DealManager>();
+		swordAudioScript = GetComponent<SwordAudio>();
+
+		areaAttackEffect = (GameObject)Resources.Load("effects/AreaAttack", typeof(GameObject));
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		//forget what is gone, switched off, opened or fainted
+		for(int i = inCone.Count - 1; i >= 0; i--)
+		{
+			if(!IsTarget(inCone[i]))
+			{
+				inCone.RemoveAt(i);
+			}
+		}
+
+		enemyInRange = inCone.Count > 0;
+
+		damage = DamageAgainst(null);
+
+		if(playerAnimScript.attacking && canHit && !playerAnimScript.fainted)
+		{
+			Swing();
+		}
+	}
+
+	void OnTriggerEnter(Collider other)
+	{
+		if(IsTarget(other) && !inCone.Contains(other))
+		{
+			inCone.Add(other);
+			enemyInRange = true;
+		}
+	}
+
+	void OnTriggerStay(Collider other)
+	{
+		if(IsTarget(other) && !inCone.Contains(other))
+		{
+			inCone.Add(other);
+			enemyInRange = true;
+		}
+	}
+
+	void OnTriggerExit(Collider other)
+	{
+		inCone.Remove(other);
+		enemyInRange = inCone.Count > 0;
+	}
+
+	//is this object in the cone?
+	public bool InReach(GameObject obj)
+	{
+		foreach(Collider col in inCone)
+		{
+			if(IsTarget(col) && col.gameObject == obj)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	//the sword's damage
+	//stamina (curSP, the player's HP) normally; the magic (curMP) with the DmgFromMp deal; the missing stamina
+	//(maxSP - curSP) with the DmgFromMissingSp deal; full stamina (maxSP) with a loaded Barbaric Blow;
+	//doubled with the DoubleDmg deal; then +1 against knights (CastleGuard) with Swordsman (Guardsx2),
+	//against rats (Rat) with Exterminator (Ratsx2), against ghosts (Ghost, Ghost2) with Vanquisher (Ghostsx2)
+	public static int CalculateDamage(int curSP, int maxSP, int curMP, bool doubleDmg, bool dmgFromMp, bool dmgFromMissingSp,
+		bool fullStamina, string targetName, bool guardsx2, bool ratsx2, bool ghostsx2)
+	{
+		int dmg = curSP;
+
+		if(dmgFromMp)
+		{
+			dmg = curMP;
+		}
+		if(dmgFromMissingSp)
+		{
+			dmg = maxSP - curSP;
+		}
+		if(fullStamina)
+		{
+			dmg = maxSP;
+		}
+		if(dmg < 0)
+		{
+			dmg = 0;
+		}
+		if(doubleDmg)
+		{
+			dmg = dmg * 2;
+		}
+
+		if(targetName != null)
+		{
+			if(guardsx2 && targetName.StartsWith("CastleGuard"))
+			{
+				dmg += 1;
+			}
+			if(ratsx2 && targetName == "Rat")
+			{
+				dmg += 1;
+			}
+			if(ghostsx2 && (targetName == "Ghost" || targetName == "Ghost2"))
+			{
+				dmg += 1;
+			}
+		}
+
+		return dmg;
+	}
+
+	//the damage of the next hit against an enemy of that name (null: no enemy bonus)
+	public int DamageAgainst(string targetName)
+	{
+		bool fromMp = dealScript.hasDmgFromMp;
+		bool fromMissingSp = dealScript.hasDmgFromMissingSp;
+
+		//both deals taken: the later one says where the damage comes from
+		if(fromMp && fromMissingSp)
+		{
+			if(dealScript.currentDealNames.LastIndexOf("DmgFromMp") > dealScript.currentDealNames.LastIndexOf("DmgFromMissingSp"))
+			{
+				fromMissingSp = false;
+			}
+			else
+			{
+				fromMp = false;
+			}
+		}
+
+		return CalculateDamage(playerVitalScript.curHP, playerVitalScript.maxHP, playerVitalScript.curMP,
+			dealScript.hasDoubleDmg, fromMp, fromMissingSp, spellScript.bbLoaded,
+			targetName, passiveScript.hasGuardsx2, passiveScript.hasRatsx2, passiveScript.hasGhostsx2);
+	}
+
+	//one swing: hits everything in the cone once
+	private void Swing()
+	{
+		canHit = false;
+		StartCoroutine("HitWait");
+
+		bool hurtSomeone = false;
+		List<GameObject> hitObjects = new List<GameObject>();
+
+		foreach(Collider col in inCone.ToArray())
+		{
+			if(!IsTarget(col) || hitObjects.Contains(col.gameObject))
+			{
+				continue;
+			}
+
+			GameObject obj = col.gameObject;
+			hitObjects.Add(obj);
+
+			if(obj.tag == "Enemy")
+			{
+				HitEnemy(obj);
+				hurtSomeone = true;
+			}
+			else if(obj.tag == "Boss")
+			{
+				if(HitBoss(obj))
+				{
+					hurtSomeone = true;
+				}
+			}
+			else if(obj.GetComponent<Shrine>() != null)
+			{
+				obj.GetComponent<Shrine>().Shrining();
+			}
+			else if(obj.GetComponent<Barrel>() != null)
+			{
+				obj.GetComponent<Barrel>().OpenContainer();
+			}
+		}
+
+		//a loaded Barbaric Blow is spent on the first hit
+		if(hurtSomeone && spellScript.bbLoaded)
+		{
+			spellScript.bbLoaded = false;
+			if(spellScript.BBEffect != null)
+			{
+				Destroy(spellScript.BBEffect);
+			}
+			swordAudioScript.StartCoroutine("BBHitAudio");
+		}
+
+		//the Area Attack passive: the effect hurts the enemies around (AreaAttack.cs)
+		if(passiveScript.hasAreaAttack)
+		{
+			Instantiate(areaAttackEffect, player.transform.position, player.transform.rotation);
+		}
+	}
+
+	private void HitEnemy(GameObject enemy)
+	{
+		VitalManager enemyVitalScript = enemy.GetComponent<VitalManager>();
+		EnemyMain enemyScript = enemy.GetComponent<EnemyMain>();
+
+		if(!enemyVitalScript.flashing)
+		{
+			enemyVitalScript.curHP -= DamageAgainst(enemy.name);
+		}
+
+		enemyVitalScript.StartCoroutine("Flash");
+
+		if(enemy.GetComponent<EnemyAudio>() != null)
+		{
+			enemy.GetComponent<EnemyAudio>().StartCoroutine("HurtAudio");
+		}
+
+		if(enemy.name.StartsWith("CastleGuard"))
+		{
+			swordAudioScript.StartCoroutine("MetalHitAudio");
+		}
+		else if(enemy.name == "Rat" || enemy.name == "Ghost" || enemy.name == "Ghost2")
+		{
+			swordAudioScript.StartCoroutine("SoftHitAudio");
+		}
+		else
+		{
+			swordAudioScript.StartCoroutine("SwordHitAudio");
+		}
+
+		if(!enemyScript.fainted)
+		{
+			enemyScript.playerNoticed = true;
+		}
+
+		enemyScript.circle.GetComponent<VitalCircle>().UpdateVitalCircle();
+	}
+
+	//bosses lose 1 HP a hit, only while staggering (as AreaAttack.cs and SoulShock.cs hurt them)
+	private bool HitBoss(GameObject boss)
+	{
+		if(!BossStaggering(boss))
+		{
+			return false;
+		}
+
+		VitalManager bossVitalScript = boss.GetComponent<VitalManager>();
+		bossVitalScript.curHP = bossVitalScript.curHP - 1;
+
+		BossScript(boss).StartCoroutine("Flash");
+		swordAudioScript.StartCoroutine("BossHitAudio");
+
+		BossCircle(boss).GetComponent<VitalCircle>().UpdateVitalCircle();
+
+		return true;
+	}
+
+	IEnumerator HitWait()
+	{
+		yield return new WaitForSeconds(hitCooldown);
+		canHit = true;
+	}
+
+	//something the sword can hit: an enemy, container, boss or shrine that is there and not down or used
+	private bool IsTarget(Collider other)
+	{
+		if(other == null || !other.enabled || !other.gameObject.activeInHierarchy)
+		{
+			return false;
+		}
+
+		GameObject obj = other.gameObject;
+
+		if(obj.tag == "Enemy")
+		{
+			EnemyMain enemyScript = obj.GetComponent<EnemyMain>();
+			return enemyScript != null && obj.GetComponent<VitalManager>() != null && !enemyScript.fainted && !enemyScript.waking;
+		}
+
+		if(obj.tag == "Boss")
+		{
+			return IsBoss(obj) && obj.GetComponent<VitalManager>() != null && !BossFainted(obj);
+		}
+
+		if(obj.GetComponent<Shrine>() != null)
+		{
+			return !obj.GetComponent<Shrine>().shrineActivated;
+		}
+
+		if(obj.tag == "Container" && obj.GetComponent<Barrel>() != null)
+		{
+			string n = obj.name;
+			return !obj.GetComponent<Barrel>().opened && n != "Businessman(Clone)" && n != "!EndMagic" && n != "!EndStamina" && n != "LoreItem";
+		}
+
+		return false;
+	}
+
+	//the five bosses' scripts
+	public static MonoBehaviour BossScript(GameObject boss)
+	{
+		if(boss.GetComponent<BossSpinner>() != null)
+		{
+			return boss.GetComponent<BossSpinner>();
+		}
+		if(boss.GetComponent<BossBoomer>() != null)
+		{
+			return boss.GetComponent<BossBoomer>();
+		}
+		if(boss.GetComponent<BossGasser>() != null)
+		{
+			return boss.GetComponent<BossGasser>();
+		}
+		if(boss.GetComponent<BossDriller>() != null)
+		{
+			return boss.GetComponent<BossDriller>();
+		}
+		if(boss.GetComponent<BossFinalHat>() != null)
+		{
+			return boss.GetComponent<BossFinalHat>();
+		}
+		return null;
+	}
+
+	public static bool IsBoss(GameObject boss)
+	{
+		return BossScript(boss) != null;
+	}
+
+	public static bool BossStaggering(GameObject boss)
+	{
+		MonoBehaviour b = BossScript(boss);
+
+		if(b is BossSpinner)
+		{
+			return ((BossSpinner)b).staggering;
+		}
+		if(b is BossBoomer)
+		{
+			return ((BossBoomer)b).staggering;
+		}
+		if(b is BossGasser)
+		{
+			return ((BossGasser)b).staggering;
+		}
+		if(b is BossDriller)
+		{
+			return ((BossDriller)b).staggering;
+		}
+		if(b is BossFinalHat)
+		{
+			return ((BossFinalHat)b).staggering;
+		}
+		return false;
+	}
+
+	public static bool BossFainted(GameObject boss)
+	{
+		MonoBehaviour b = BossScript(boss);
+
+		if(b is BossSpinner)
+		{
+			return ((BossSpinner)b).fainted;
+		}
+		if(b is BossBoomer)
+		{
+			return ((BossBoomer)b).fainted;
+		}
+		if(b is BossGasser)
+		{
+			return ((BossGasser)b).fainted;
+		}
+		if(b is BossDriller)
+		{
+			return ((BossDriller)b).fainted;
+		}
+		if(b is BossFinalHat)
+		{
+			return ((BossFinalHat)b).fainted;
+		}
+		return true;
+	}
+
+	private static GameObject BossCircle(GameObject boss)
+	{
+		MonoBehaviour b = BossScript(boss);
+
+		if(b is BossSpinner)
+		{
+			return ((BossSpinner)b).circle;
+		}
+		if(b is BossBoomer)
+		{
+			return ((BossBoomer)b).circle;
+		}
+		if(b is BossGasser)
+		{
+			return ((BossGasser)b).circle;
+		}
+		if(b is BossDriller)
+		{
+			return ((BossDriller)b).circle;
+		}
+		return ((BossFinalHat)b).circle;
+	}
 }
