@@ -152,7 +152,8 @@ namespace UnityEngine
 		/// <summary>Stand-in only: the host's prefab table. The object is made on first load, out of the scene.</summary>
 		public static void Register(string path, Func<GameObject> build) { factories[Key(path)] = build; }
 		internal static void Clear() { assets.Clear(); factories.Clear(); }
-		static string Key(string path) { return path.Trim('/'); }
+		/// <summary>Paths are not case-sensitive, as in Unity.</summary>
+		static string Key(string path) { return path.Trim('/').ToLowerInvariant(); }
 
 		public static Object Load(string path) { return Load(path, typeof(GameObject)); }
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
@@ -162,12 +163,12 @@ namespace UnityEngine
 			Object o;
 			if (!assets.TryGetValue(key + "|" + type.Name, out o))
 			{
-				o = Make(key, type);
+				o = Make(key, path.Trim('/'), type);
 				assets[key + "|" + type.Name] = o;
 			}
 			return o;
 		}
-		static Object Make(string key, Type type)
+		static Object Make(string key, string path, Type type)
 		{
 			Func<GameObject> build;
 			if (type == typeof(GameObject) && factories.TryGetValue(key, out build))
@@ -179,7 +180,7 @@ namespace UnityEngine
 				World.MakeAsset(g);
 				return g;
 			}
-			string name = key.Substring(key.LastIndexOf('/') + 1);
+			string name = path.Substring(path.LastIndexOf('/') + 1);
 			if (type == typeof(GameObject))
 			{
 				var g = new GameObject(name);

@@ -48,7 +48,7 @@ namespace UnityEngine
 		/// <summary>Empties the world: no objects, time 0, no input, no registered assets.</summary>
 		public static void Clear()
 		{
-			foreach (GameObject g in scene) g.destroyed = true;
+			foreach (GameObject g in scene) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			scene.Clear(); coroutines.Clear(); destroyQueue.Clear(); touching.Clear(); Errors.Clear();
 			frameCount = 0; Loading = false;
 			Time.Reset(); Input.Reset(); Resources.Clear(); Application.Reset();
