@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 public class Commands
 {
@@ -177,6 +178,7 @@ public class Commands
 	static string Describe(object v)
 	{
 		if (v == null || (v is UnityEngine.Object && !(UnityEngine.Object)v)) return "null";
+		if (v is Text) return "'" + ((Text)v).name + "' \"" + ((Text)v).text + "\"" + (((Text)v).enabled ? " (on)" : " (off)");
 		if (v is Behaviour) return "'" + ((Behaviour)v).name + "'" + (((Behaviour)v).enabled ? " (on)" : " (off)");
 		if (v is UnityEngine.Object) return "'" + ((UnityEngine.Object)v).name + "'";
 		if (v is string) return "\"" + v + "\"";

@@ -9,7 +9,7 @@ using static Build;
 
 public static class Scene
 {
-	/// <summary>Empties the world and loads the main scene; saves go to dataPath.</summary>
+	/// <summary>Empties the world and loads the main scene, running its first frames (the save is loaded); saves go to dataPath.</summary>
 	public static void Load(string dataPath)
 	{
 		World.Clear();
@@ -19,6 +19,7 @@ public static class Scene
 		//TMP Prefabs.Register();
 		Objects();
 		World.EndLoad();
+		World.Run(0.1f);
 	}
 
 	static Canvas CanvasObj(string name, bool enabled = true)

@@ -16,7 +16,6 @@ public abstract class Play : IDisposable
 		Scene.Load(data);
 		UnityEngine.Random.InitState(1);
 		commands = new Commands(output);
-		World.Run(0.5f);
 	}
 
 	/// <summary>Runs typed commands, as a player would type them into the host.</summary>
