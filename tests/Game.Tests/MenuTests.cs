@@ -1,0 +1,94 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MenuTests : Play
+{
+	[Fact]
+	public void SubMenusOpenAndThePauseKeyGoesBack()
+	{
+		var menu = Get<MainMenu>("MainMenuCanvas");
+		foreach (string press in new[] { "OptionsPress", "CreditsPress", "StatsPress" })
+		{
+			Do("call MainMenuCanvas MainMenu " + press);
+			Assert.False(menu.playButton.enabled);
+			Assert.True(menu.inOptionsMenu || menu.inCredits || menu.inStatsScreen);
+			Do("key Escape");
+			Assert.True(menu.playButton.enabled);
+			Assert.False(menu.inOptionsMenu || menu.inCredits || menu.inStatsScreen);
+		}
+		Do("call MainMenuCanvas MainMenu QuitPress");
+		Assert.True(menu.quitMenu.enabled);
+		Do("call MainMenuCanvas MainMenu NoQuitPress");
+		Assert.False(menu.quitMenu.enabled);
+	}
+
+	[Fact]
+	public void QuitEndsTheRun()
+	{
+		Do("call MainMenuCanvas MainMenu QuitPress", "call MainMenuCanvas MainMenu QuitGame");
+		Assert.True(Application.quitting);
+	}
+
+	[Fact]
+	public void OptionsSetScreenQualityVolumesColoursAndCircleSpeed()
+	{
+		var options = Get<OptionsMenu>("OptionsCanvas");
+		Do("call MainMenuCanvas MainMenu OptionsPress", "call OptionsCanvas OptionsMenu FullscreenToggle", "call OptionsCanvas OptionsMenu VSyncToggle",
+			"call OptionsCanvas OptionsMenu ShadowToggle", "call OptionsCanvas OptionsMenu ColorToggle4",
+			"set MusicSlider Slider value 5", "call OptionsCanvas OptionsMenu ChangeMusicVolume 5",
+			"set RotateSlider Slider value 30", "call OptionsCanvas OptionsMenu ChangeRotateSpeed 30");
+		Assert.False(Screen.fullScreen);
+		Assert.Equal(1, QualitySettings.vSyncCount);
+		Assert.Equal("On", options.vSyncText.text);
+		Assert.Equal(new Color(0f, 0.5f, 1f, 1f), options.spBarImage.color);
+		Assert.Equal(0.5f, Commands.Find("xMusicManager").GetComponent<AudioSource>().volume, 3);
+		Assert.Equal(30f, Get<Rotate>("Boy/Circle").speed);
+		Do("call OptionsCanvas OptionsMenu GoToBindMenu");
+		Assert.True(options.inBindMenu && Get<Canvas>("BindCanvas").enabled);
+		Do("call BindCanvas Remapper BackToOptions");
+		Assert.False(options.inBindMenu || Get<Canvas>("BindCanvas").enabled);
+		Assert.True(options.optionsMenu.enabled);
+		Do("call OptionsCanvas OptionsMenu Back");
+		Assert.False(options.optionsMenu.enabled);
+	}
+
+	[Fact]
+	public void ASecondStartRestoresOptionsKeysAndStats()
+	{
+		Do("call MainMenuCanvas MainMenu OptionsPress", "call OptionsCanvas OptionsMenu VSyncToggle", "call OptionsCanvas OptionsMenu ColorToggle4",
+			"set BindCanvas Remapper kcRoll Space", "set StatsCanvas GameStats enemiesDefeated 7", "call OptionsCanvas OptionsMenu Back");
+		Scene.Load(data);
+		var options = Get<OptionsMenu>("OptionsCanvas");
+		Assert.True(options.vSyncOn);
+		Assert.Equal(1, options.colorNumber4);
+		Assert.Equal(new Color(0f, 0.5f, 1f, 1f), options.spBarImage.color);
+		Assert.Equal(KeyCode.Space, Get<Remapper>("BindCanvas").kcRoll);
+		Assert.Equal("Space", Get<Remapper>("BindCanvas").rollKeyText.text);
+		Assert.Equal(7, Get<GameStats>("StatsCanvas").enemiesDefeated);
+	}
+
+	[Fact]
+	public void StatsScreenShowsTheCounters()
+	{
+		Do("set StatsCanvas GameStats timesDied 3", "set StatsCanvas GameStats timesSoulShockUsed 2", "set StatsCanvas GameStats furthestLevelReached 2",
+			"call MainMenuCanvas MainMenu StatsPress");
+		var stats = Get<GameStats>("StatsCanvas");
+		Assert.True(Get<Canvas>("StatsCanvas").enabled);
+		Assert.StartsWith("Times fainted: 3", stats.deathsText.text);
+		Assert.Contains("Most used: Soul Shock", stats.spellUsesText.text);
+		Assert.Equal("Furthest level reached: Castle", stats.furthestLevelText.text);
+	}
+
+	[Fact]
+	public void CreditsScrollRecordLinksAndGoBack()
+	{
+		Do("call MainMenuCanvas MainMenu CreditsPress", "key P", "wait 2");
+		Assert.True(Get<MenuCredits>("CreditsCanvas").scrollStarted);
+		Assert.True(Commands.Find("CreditsCanvas/CreditsText").transform.localPosition.y > -228f);
+		Do("call xNarrationManager CreditManager OpenIGLink", "call xNarrationManager CreditManager OpenGRLink");
+		Assert.Equal(2, Application.openedURLs.Count);
+		Do("key Escape");
+		Assert.True(Get<MainMenu>("MainMenuCanvas").playButton.enabled);
+	}
+}
