@@ -37,7 +37,7 @@ public class MenuTests : Play
 		Do("call MainMenuCanvas MainMenu OptionsPress", "call OptionsCanvas OptionsMenu FullscreenToggle", "call OptionsCanvas OptionsMenu VSyncToggle",
 			"call OptionsCanvas OptionsMenu ShadowToggle", "call OptionsCanvas OptionsMenu ColorToggle4",
 			"set MusicSlider Slider value 5", "call OptionsCanvas OptionsMenu ChangeMusicVolume 5",
-			"set RotateSlider Slider value 30", "call OptionsCanvas OptionsMenu ChangeRotateSpeed 30");
+			"set RotateSlider Slider value 30", "call OptionsCanvas OptionsMenu ChangeRotateSpeed 30", "wait 1.5");
 		Assert.False(Screen.fullScreen);
 		Assert.Equal(1, QualitySettings.vSyncCount);
 		Assert.Equal("On", options.vSyncText.text);
