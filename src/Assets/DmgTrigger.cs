@@ -36,6 +36,8 @@ public class DmgTrigger : MonoBehaviour {
 	// Function if something's inside the trigger
 	void OnTriggerEnter (Collider other) {	
 		
+		// Light legged: the player doesn't trigger traps
+		if (other.tag == "Player" && other.GetComponent<PassiveManager>().hasLightLegged && (name == "TrapTrigger" || name == "Trap1Effect(Clone)" || name == "Trap1DoubleEffect(Clone)")) return;
 		// The player and things to manage that knowledge
 		if (other.tag == "Player") {
 				

@@ -290,7 +290,19 @@ public class EnemyMain : MonoBehaviour
                     patrolling = false;
                 }
             }
-            
+
+            //Chase the noticed player, walk between the two waypoints while patrolling, attack in range (ghosts move themselves)
+            if (sleeping == false && this.name != "Ghost" && this.name != "Ghost2")
+            {
+                Vector3 waypoint = waypointsReady ? myWaypoints[currentWaypointNumber].transform.position : transform.position;
+                if (patrolling == true && waypointsReady && Vector3.Distance(new Vector3(waypoint.x, transform.position.y, waypoint.z), transform.position) < 0.5f)
+                    currentWaypointNumber = (currentWaypointNumber + 1) % waypointCount;
+                pathScript.target = playerNoticed ? boy.transform : patrolling && waypointsReady ? myWaypoints[currentWaypointNumber].transform : transform;
+                animScript.attacking = playerNoticed && playerInRange;
+                animScript.running = playerNoticed && !playerInRange;
+                animScript.walking = !playerNoticed && patrolling && waypointsReady;
+                pathScript.canMove = !animScript.attacking;
+            }
         }
 
     }
