@@ -16,7 +16,7 @@ public static class Scene
 		Directory.CreateDirectory(dataPath);
 		Application.dataPath = dataPath;
 		World.BeginLoad();
-		//TMP Prefabs.Register();
+		Prefabs.Register();
 		Objects();
 		World.EndLoad();
 		World.Run(0.1f);
@@ -117,7 +117,7 @@ public static class Scene
 			s.mainLight = mainLight; s.menuLight = menuLight; s.inTutorial = true;
 			s.dungeonRoomNumber = s.castleRoomNumber = s.woodsRoomNumber = s.minesRoomNumber = s.snowRoomNumber = 3;
 		});
-		manager.Add<Generator>(g => { g.myAstar = astar; g.scale = 10f; g.sideRoomProbability = 50; });
+		manager.Add<Generator>(g => { g.myAstar = astar; g.tutorialRoom = Prefabs.TutorialRoom(); g.scale = 10f; g.sideRoomProbability = 50; });
 		manager.Add<Cheats>(c => c.player = player);
 		manager.Add<SaveManager>(s =>
 		{
@@ -193,7 +193,7 @@ public static class Scene
 			p.passivePool = new List<string> { "DetectTraps", "DetectSecrets", "AreaAttack", "LightLegged", "Guardsx2", "Ratsx2", "Ghostsx2" };
 		});
 		boy.Add<FootprintSpawner>(f => { f.leftFootLocation = boy.Child("LeftFoot").transform; f.rightFootLocation = boy.Child("RightFoot").transform; });
-		boy.Add<BoyAudio>();
+		boy.Add<BoyAudio>(a => a.boyHurtSounds = new AudioClip[0]);
 
 		var shielders = Obj("ShielderParent");
 		shielders.Add<SpellsStayOnPlayer>();
