@@ -77,7 +77,7 @@ static class Build
 			{
 				object v = f.GetValue(b);
 				Type t = f.FieldType;
-				if (t.IsArray && v != null && ((Array)v).Length == 0 && Art(t.GetElementType()))
+				if (t.IsArray && (v == null || ((Array)v).Length == 0) && Art(t.GetElementType()))
 					f.SetValue(b, Fill(Array.CreateInstance(t.GetElementType(), 1), t.GetElementType(), f.Name));
 				if (v is IList && ((IList)v).Count == 0 && t.IsGenericType && Art(t.GetGenericArguments()[0]))
 					Fill((IList)v, t.GetGenericArguments()[0], f.Name);

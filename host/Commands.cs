@@ -188,6 +188,7 @@ public class Commands
 			var items = ((IEnumerable)v).Cast<object>().ToList();
 			return "[" + string.Join(", ", items.Take(12).Select(Describe)) + (items.Count > 12 ? ", ... (" + items.Count + ")" : "") + "]";
 		}
+		if (v is LayerMask) return "layers " + Convert.ToString(((LayerMask)v).value, 2);
 		if (v is float) return ((float)v).ToString("0.###", CultureInfo.InvariantCulture);
 		return Convert.ToString(v, CultureInfo.InvariantCulture);
 	}

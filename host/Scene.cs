@@ -193,7 +193,7 @@ public static class Scene
 			p.passivePool = new List<string> { "DetectTraps", "DetectSecrets", "AreaAttack", "LightLegged", "Guardsx2", "Ratsx2", "Ghostsx2" };
 		});
 		boy.Add<FootprintSpawner>(f => { f.leftFootLocation = boy.Child("LeftFoot").transform; f.rightFootLocation = boy.Child("RightFoot").transform; });
-		boy.Add<BoyAudio>(a => a.boyHurtSounds = new AudioClip[0]);
+		boy.Add<BoyAudio>();
 
 		var shielders = Obj("ShielderParent");
 		shielders.Add<SpellsStayOnPlayer>();
