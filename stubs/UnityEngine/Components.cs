@@ -116,9 +116,15 @@ namespace UnityEngine
 		/// <summary>Screen pixels per world unit of the stand-in's top-down view.</summary>
 		public static float PixelsPerUnit = 20f;
 		public float fieldOfView = 60f;
+		static readonly List<Camera> cameras = new List<Camera>();
+		public Camera() { cameras.Add(this); }
 		public static Camera main
 		{
-			get { return Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")); }
+			get
+			{
+				cameras.RemoveAll(c => !c);
+				return cameras.FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera") && !c.gameObject.isAsset && c.gameObject.activeInHierarchy);
+			}
 		}
 		/// <summary>Straight down onto the x/z plane; the screen's centre is under the camera.</summary>
 		public Ray ScreenPointToRay(Vector3 p)

@@ -32,7 +32,8 @@ namespace UnityEngine
 		static readonly List<GameObject> scene = new List<GameObject>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+		static readonly List<MonoBehaviour> toStart = new List<MonoBehaviour>();
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
 		/// <summary>Frames per second of game time that Step advances.</summary>
@@ -49,7 +50,7 @@ namespace UnityEngine
 		public static void Clear()
 		{
 			foreach (GameObject g in scene) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
-			scene.Clear(); coroutines.Clear(); destroyQueue.Clear(); touching.Clear(); Errors.Clear();
+			scene.Clear(); coroutines.Clear(); toStart.Clear(); destroyQueue.Clear(); touching.Clear(); Errors.Clear();
 			frameCount = 0; Loading = false;
 			Time.Reset(); Input.Reset(); Resources.Clear(); Application.Reset();
 		}
@@ -96,13 +97,14 @@ namespace UnityEngine
 		{
 			if (b.awoken) return;
 			b.awoken = true;
+			toStart.Add(b);
 			Call(b, "Awake");
 		}
 		static void OnEnable(MonoBehaviour b) { if (b.isEnabled) Call(b, "OnEnable"); }
 
 		internal static MethodInfo FindMethod(Type type, string name)
 		{
-			string key = type.FullName + ":" + name;
+			var key = (type, name);
 			MethodInfo m;
 			if (!methods.TryGetValue(key, out m))
 			{
@@ -206,7 +208,8 @@ namespace UnityEngine
 		{
 			frameCount++;
 			Time.Advance(1f / FrameRate);
-			var live = StartPending();
+			StartPending();
+			var live = scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 			Each(live, "Update");
 			RunCoroutines(false);
 			Each(live, "LateUpdate");
@@ -218,12 +221,13 @@ namespace UnityEngine
 			Input.EndFrame();
 		}
 		/// <summary>Start, once, for the scripts that have not had it: before their first Update or physics step.</summary>
-		static List<MonoBehaviour> StartPending()
+		static void StartPending()
 		{
-			var live = scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
-			foreach (MonoBehaviour b in live)
-				if (!b.started && b.awoken && b.isEnabled && !b.destroyed && b.gameObject.activeInHierarchy) { b.started = true; Call(b, "Start"); }
-			return live;
+			foreach (MonoBehaviour b in toStart.ToList())
+			{
+				if (b.destroyed) toStart.Remove(b);
+				else if (b.isEnabled && b.gameObject.activeInHierarchy) { toStart.Remove(b); b.started = true; Call(b, "Start"); }
+			}
 		}
 		static void Each(List<MonoBehaviour> live, string message)
 		{
@@ -244,9 +248,10 @@ namespace UnityEngine
 			var bounds = cols.Select(c => c.bounds).ToList();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < cols.Count; i++)
-				for (int j = i + 1; j < cols.Count; j++)
-					if ((cols[i].isTrigger || cols[j].isTrigger) && cols[i].gameObject != cols[j].gameObject && bounds[i].Intersects(bounds[j]))
-						now.Add((cols[i], cols[j]));
+				if (cols[i].isTrigger)
+					for (int j = 0; j < cols.Count; j++)
+						if (j != i && (!cols[j].isTrigger || j > i) && cols[i].gameObject != cols[j].gameObject && bounds[i].Intersects(bounds[j]))
+							now.Add((cols[i], cols[j]));
 			foreach (var p in now) Touch(p, touching.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter");
 			foreach (var p in touching.Where(p => !now.Contains(p))) Touch(p, "OnTriggerExit");
 			touching = now;
