@@ -51,7 +51,7 @@ public static class Scene
 		// lights, ground, pathfinding
 		var mainLight = Obj("Directional Light").Add<Light>();
 		var menuLight = Obj("Menu Light").Add<Light>();
-		Obj("Ground", null, null, GroundLayer).At(200f, -0.5f, 30f).Box(500f, 1f, 500f);
+		Obj("Ground", null, null, GroundLayer).At(200f, -0.55f, 30f).Box(500f, 1f, 500f); // top just below 0: no trigger stands on it
 		var astar = Obj("A*").Add<AstarPath>();
 
 		// canvases the menus switch on and off
@@ -130,7 +130,7 @@ public static class Scene
 		boy.Box(0.6f, 1.8f, 0.6f).center = new Vector3(0f, 0.9f, 0f);
 		boy.Add<Animator>();
 		var sword = boy.Child("SwordCone", "PlayerAttackCone");
-		sword.Add<BoxCollider>(b => { b.isTrigger = true; b.center = new Vector3(0f, 0.5f, 0.8f); b.size = new Vector3(1.2f, 1f, 1.2f); });
+		sword.Add<BoxCollider>(b => { b.isTrigger = true; b.center = new Vector3(0f, 1f, 0.8f); b.size = new Vector3(1.2f, 2f, 1.2f); }); // 2 high: reaches the ghosts, who float at y 1.5
 		sword.Add<AudioSource>(); sword.Add<SwordAudio>(); sword.Add<WeaponSword>();
 		var model = boy.Child("Model"); model.Add<MeshRenderer>();
 		var mask = boy.Child("Mask"); mask.Add<MeshRenderer>();
@@ -197,6 +197,7 @@ public static class Scene
 
 		var shielders = Obj("ShielderParent");
 		shielders.Add<SpellsStayOnPlayer>();
+		shielders.Add<Rotate>(r => r.speed = 180f); // the shielders orbit the boy
 		shielders.Add<ShielderParent>(s =>
 		{
 			var list = Enumerable.Range(1, 4).Select(i =>
