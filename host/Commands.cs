@@ -6,6 +6,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -25,12 +26,14 @@ public class Commands
   show OBJ [COMP]     an object's position, active state and its components' public fields
   tag TAG             list the active objects with that tag
   seed N              seed the random numbers
+  (names with spaces go in double quotes: show ""Main Camera"")
   quit";
 
 	/// <summary>Runs one command line; false when the session should end.</summary>
 	public bool Run(string line)
 	{
-		string[] a = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		// a name with spaces ("Main Camera") goes in double quotes
+		string[] a = Regex.Matches(line.Trim(), "\"[^\"]*\"|\\S+").Cast<Match>().Select(m => m.Value.Trim('"')).ToArray();
 		if (a.Length == 0 || a[0].StartsWith("#")) return true;
 		try
 		{

@@ -121,6 +121,24 @@ static class Prefabs
 			return g;
 		});
 
+		// weather with the small screen and sound helpers: lightning blinking in the woods' rain (OnOff), drips under the
+		// castle's inside rain (AmbientAudio), the mines' sand starting to fall a moment after it appears (WaitAndEmit)
+		Build.Prefab("effects/Rain", () =>
+		{
+			var g = Build.Obj("Rain");
+			var flash = g.Child("Lightning");
+			flash.Add<Light>();
+			g.Add<OnOff>(o => { o.objectToTurnOnAndOff = flash; o.effectDuration = 0.2f; });
+			return g;
+		});
+		Build.Prefab("effects/InsideRain", () => { var g = Build.Obj("InsideRain"); g.Add<AmbientAudio>(a => a.drip = true); return g; });
+		Build.Prefab("effects/Falling_Sand_Effect_Parent", () =>
+		{
+			var g = Build.Obj("Falling_Sand_Effect_Parent");
+			g.Child("Falling_Sand_Effect").Add<ParticleSystem>().gameObject.Add<WaitAndEmit>(w => w.waitTime = 1f);
+			return g;
+		});
+
 		// drops (Barrel.cs loads "Drops/...", the bosses "drops/Key": the stand-in's paths ignore case, as Unity's)
 		foreach (var o in new[] { ("SPOrb", true, false), ("MPOrb", false, false), ("SPOrbMega", true, true), ("MPOrbMega", false, true) })
 			Build.Prefab("Drops/" + o.Item1, () => Orb(o.Item1, o.Item2, o.Item3));
@@ -160,6 +178,10 @@ static class Prefabs
 			});
 			return g;
 		});
+
+		// weapons (WeaponSpawner, unparented): nothing picks them up; tagged PickUp, a level reset clears them
+		foreach (string w in new[] { "Blowpipe", "Drum", "Hammer", "QuarterStaff", "Slingshot", "Sword" })
+			Build.Prefab("pickUpsWeapon/WeaponPickUp_" + w, () => { var g = Build.Obj("WeaponPickUp_" + w, null, "PickUp"); g.Child(w).Add<MeshRenderer>(); return g; });
 
 		// power-ups: the scripted child is named like the prefab (PowerUp compares its name)
 		foreach (var p in new[] { ("powerUpsMagic", "PowerUp_SpellBook"), ("powerUpsMagic", "PowerUp_SpellScroll"),
@@ -300,6 +322,7 @@ static class Prefabs
 			default:
 				Barrels(r, -1, 0, "spawnLoreItem", "loreBook");
 				Barrels(r, 1.5f, 0);
+				r.Spot("WeaponSpawner", 0, 1.5f).Add<WeaponSpawner>();
 				break;
 		}
 	}
@@ -437,7 +460,7 @@ static class Prefabs
 		Zone(cone, 2f, 2f, 2.5f);
 		cone.Add<AudioSource>();
 		cone.Add<SwordAudio>(a => a.swordSwingSounds = new[] { Resources.Load<AudioClip>("sounds/Staffswing1_SOUND") });
-		cone.Add<EnemyMelee>(m => { m.thisEnemy = e; m.damage = 1; });
+		if (!ghost) cone.Add<EnemyMelee>(m => { m.thisEnemy = e; m.damage = 1; }); // ghosts hurt by touch (Ghost.cs), not with a swing
 		var sight = e.Child("VisionCone").At(0, 0, 3f);
 		Zone(sight, 3f, 2f, 4f);
 		sight.Add<EnemyVisionCone>(v => v.thisEnemy = e);

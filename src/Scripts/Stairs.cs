@@ -98,6 +98,7 @@ public class Stairs : MonoBehaviour {
 					levelSetupScript.SetupDungeon();
                     narrationManagerScript.Clear();
                     narrationManagerScript.StartCoroutine ("StartLinesC");
+					remapperScript.spellBindText1.enabled = false;
 					statScript.furthestLevelReached = 1;
 				}
 
