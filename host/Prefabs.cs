@@ -470,6 +470,7 @@ static class Prefabs
 		{
 			m.circle = circle; m.uiCircle = ring; m.sleepEffect = sleep; m.waypointFinderSphere = waypointFinder; m.attackCone = cone;
 			m.baseNoticeRange = 4f; m.attackRange = 1.5f; m.wakeUpTime = 10f;
+			m.patrolling = name != "Stumper"; // a stumper stands guard (EnemyMain starts and wakes only the others patrolling)
 		});
 		if (ghost)
 		{

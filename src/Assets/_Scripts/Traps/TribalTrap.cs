@@ -29,7 +29,7 @@ public class TribalTrap : MonoBehaviour {
 
 	void OnTriggerEnter(Collider other){
 		if (other.tag == "Enemy" && !trapSprung) {
-			if(other.gameObject.name == "Ghost"){
+			if(other.gameObject.name == "Ghost" || other.gameObject.name == "Ghost2"){
 				wall.SetActive(true);
 				trappedEnemy = other.gameObject;
 				ghostScript = trappedEnemy.GetComponent<Ghost>();
@@ -48,7 +48,7 @@ public class TribalTrap : MonoBehaviour {
 
 	IEnumerator Trap(){
 		StartCoroutine ("TrapAudio");
-		if (trappedEnemy.name == "Ghost") {
+		if (trappedEnemy.name == "Ghost" || trappedEnemy.name == "Ghost2") {
 			ghostScript.trapped = true;
 			yield return new WaitForSeconds(5);
 			ghostScript.trapped = false;
