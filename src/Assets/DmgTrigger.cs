@@ -38,6 +38,8 @@ public class DmgTrigger : MonoBehaviour {
 		
 		// Light legged: the player doesn't trigger traps
 		if (other.tag == "Player" && other.GetComponent<PassiveManager>().hasLightLegged && (name == "TrapTrigger" || name == "Trap1Effect(Clone)" || name == "Trap1DoubleEffect(Clone)")) return;
+		// Switched off (BossDriller does it while staggering): Unity still sends the message, so it must not hurt
+		if (!enabled) return;
 		// The player and things to manage that knowledge
 		if (other.tag == "Player") {
 				

@@ -33,7 +33,8 @@ namespace UnityEngine
 	{
 		public Vector3 center;
 		public float radius = 0.5f;
-		public override Bounds bounds { get { return Box(center, Vector3.one * radius * 2f); } }
+		// a sphere's bounds don't grow when it turns (as Unity's): the radius times the largest scale
+		public override Bounds bounds { get { Vector3 s = transform.lossyScale; return new Bounds(transform.TransformPoint(center), Vector3.one * radius * 2f * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)))); } }
 	}
 	public class CapsuleCollider : Collider
 	{

@@ -326,7 +326,7 @@ public class BossDriller : MonoBehaviour {
 
 		yield return new WaitForSeconds (4.8f);
 
-		if (thisIsDrillerB && GameObject.Find("Guardian_Driller") == null) {
+		if (thisIsDrillerB && GameObject.Find("Guardian_Driller") == null && GameObject.FindGameObjectWithTag ("Key") == null) {
 			Instantiate (key, transform.position, Quaternion.identity);
 			Instantiate (boom2, transform.position, Quaternion.identity);
 			
@@ -370,7 +370,7 @@ public class BossDriller : MonoBehaviour {
 			}
 		}
 
-		if (thisIsDrillerB && GameObject.Find ("Guardian_Driller") != null && GameObject.Find ("Guardian_Driller").GetComponent<BossDriller> ().fainted) {
+		if (thisIsDrillerB && GameObject.Find ("Guardian_Driller") != null && GameObject.Find ("Guardian_Driller").GetComponent<BossDriller> ().fainted && GameObject.FindGameObjectWithTag ("Key") == null) {
 			Instantiate (key, transform.position, Quaternion.identity);
 			Instantiate (boom2, transform.position, Quaternion.identity);
 			
@@ -415,7 +415,7 @@ public class BossDriller : MonoBehaviour {
 		}
 
 
-		if (!thisIsDrillerB && GameObject.Find("Guardian_DrillerB") == null) {
+		if (!thisIsDrillerB && GameObject.Find("Guardian_DrillerB") == null && GameObject.FindGameObjectWithTag ("Key") == null) {
 			Instantiate (key, transform.position, Quaternion.identity);
 			Instantiate (boom2, transform.position, Quaternion.identity);
 			
@@ -459,7 +459,7 @@ public class BossDriller : MonoBehaviour {
 			}
 		}
 
-		if (!thisIsDrillerB && GameObject.Find ("Guardian_DrillerB") != null && GameObject.Find ("Guardian_DrillerB").GetComponent<BossDriller> ().fainted) {
+		if (!thisIsDrillerB && GameObject.Find ("Guardian_DrillerB") != null && GameObject.Find ("Guardian_DrillerB").GetComponent<BossDriller> ().fainted && GameObject.FindGameObjectWithTag ("Key") == null) {
 			Instantiate (key, transform.position, Quaternion.identity);
 			Instantiate (boom2, transform.position, Quaternion.identity);
 			
@@ -572,7 +572,7 @@ public class BossDriller : MonoBehaviour {
 
 		if (distToRunTargetObj <= .05f && !reachedDest) {
 			reachedDest = true;
-			randWP = Random.Range (1,5);
+			randWP = Random.Range (1,4);
 
 			if (runTargetObj == drillerWaypoints[1] && reachedDest) {
 				if (randWP == 1) {
