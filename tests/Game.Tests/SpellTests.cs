@@ -307,6 +307,19 @@ public class SpellTests : Play
 		Assert.Equal(5 - hp, rat.GetComponent<VitalManager>().curHP);
 	}
 
+	[Fact]
+	public void ALoreItemWalkedUpToIsReadNotBroken()
+	{
+		Dungeon("LoreItem");
+		var item = Commands.Find("LoreItem").GetComponent<Barrel>();
+		var lore = Get<LoreManager>("LoreCanvas");
+		Stand(West(item.gameObject, 1.5f));
+		Do("click 1 " + XZ(item.transform.position), "wait 1.5");
+		Assert.True(lore.loreShowning && lore.loreBGImage.activeSelf);
+		Assert.Equal(lore.loreTitleTextList[item.loreTitleIndex], lore.loreTitleText.text);
+		Assert.False(item.opened);
+	}
+
 	static readonly Dictionary<string, string> dealTexts = new Dictionary<string, string> { { "DoubleDmg", "double damage" },
 		{ "DmgFromMp", "from your magic" }, { "OnlyStaminaOrbs", "only stamina orbs" }, { "OnlyMagicOrbs", "only magic orbs" },
 		{ "DmgFromMissingSp", "stamina you're missing" }, { "ExtraSpell", "extra spell now, but -1" }, { "ExtraPassive", "extra passive now, but -1" } };
@@ -316,7 +329,7 @@ public class SpellTests : Play
 	{
 		Dungeon();
 		Stand(West(Commands.Find("Businessman(Clone)"), 1.5f));
-		Do("call DealCanvas DealManager ShowDeal");
+		Do("click 1 " + XZ(Commands.Find("Businessman(Clone)").transform.position), "wait 1.5"); // walking up to the dealer opens the deal
 		string first = Deals.offeredDeal;
 		Assert.True(Deals.dealBGImage.activeSelf && Deals.takeText.enabled && Deals.leaveText.enabled && Deals.dealText.text == "Here's the deal:");
 		Assert.Contains(dealTexts[first], Deals.actualDealText.text);

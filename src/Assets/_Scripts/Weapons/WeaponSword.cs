@@ -202,6 +202,19 @@ public class WeaponSword : MonoBehaviour {
 					hurtSomeone = true;
 				}
 			}
+			else if(obj.name == "Businessman(Clone)" || obj.name == "LoreItem")
+			{
+				//the dealer is talked to and the lore is read, not broken
+				if(obj.name == "LoreItem")
+				{
+					FindObjectOfType<LoreManager>().ShowLore(obj.GetComponent<Barrel>().loreTitleIndex, obj.GetComponent<Barrel>().loreIndex);
+				}
+				else
+				{
+					dealScript.ShowDeal();
+				}
+				player.GetComponent<PlayerPath>().attackTarget = null;
+			}
 			else if(obj.GetComponent<Shrine>() != null)
 			{
 				obj.GetComponent<Shrine>().Shrining();
@@ -322,7 +335,7 @@ public class WeaponSword : MonoBehaviour {
 		if(obj.tag == "Container" && obj.GetComponent<Barrel>() != null)
 		{
 			string n = obj.name;
-			return !obj.GetComponent<Barrel>().opened && n != "Businessman(Clone)" && n != "!EndMagic" && n != "!EndStamina" && n != "LoreItem";
+			return n == "Businessman(Clone)" || n == "LoreItem" || (!obj.GetComponent<Barrel>().opened && n != "!EndMagic" && n != "!EndStamina");
 		}
 
 		return false;
