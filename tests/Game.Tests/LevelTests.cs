@@ -362,8 +362,8 @@ public class LevelTests : Play
 		Do("hold Alpha9", "release Alpha9");
 		Assert.Equal(1, Get<VitalManager>("Guardian_Spinner1").curHP);
 		Vector3 player = Commands.Find("Player").transform.position, boy = Commands.Find("Boy").transform.position;
-		Do("key RightArrow", "key UpArrow");
+		Do("key RightArrow", "key UpArrow", "wait 1");
 		Assert.Equal(player + new Vector3(5, 0, 5), Commands.Find("Player").transform.position);
-		Assert.True(Vector3.Distance(boy + new Vector3(5, 0, 5), Commands.Find("Boy").transform.position) < 0.6f);
+		Assert.Equal(boy + new Vector3(5, 0, 5), Commands.Find("Boy").transform.position); // and he stays there
 	}
 }

@@ -21,6 +21,7 @@ public class PlayerPath : MonoBehaviour {
 	public GameObject clickEffect;
 	public GameObject swordCone;
 	public float stopDistance = 0.1f;
+	private Vector3 arrivedAt;
 	public bool isMoving;
 
 	private WeaponSword swordScript;
@@ -204,7 +205,7 @@ public class PlayerPath : MonoBehaviour {
 		Vector3 dest = target;
 		dest.y = transform.position.y;
 
-		if(Vector3.Distance(transform.position, dest) > stopDistance)
+		if(target != arrivedAt && Vector3.Distance(transform.position, dest) > stopDistance)
 		{
 			isMoving = true;
 
@@ -235,6 +236,8 @@ public class PlayerPath : MonoBehaviour {
 		else
 		{
 			isMoving = false;
+			//the destination is used up: a teleport doesn't walk the boy back
+			arrivedAt = target;
 
 			if(!animScript.rolling && swordScript.canHit)
 			{
