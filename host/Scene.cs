@@ -168,10 +168,10 @@ public static class Scene
 			s.barbaricBlowIcon = Icon("BarbaricBlowIcon", "SpellIcon"); s.runeOfReflectionIcon = Icon("RuneOfReflectionIcon", "SpellIcon");
 			s.windWalkEffect = Asset(Effect("Spell_Effect_Windwalk", true));
 			s.aaEffect1 = Asset(Effect("Spell_Effect_Ancient_Armor_PREFAB", true));
-			s.aaEffectD = Asset(Obj("Spell_Effect_Ancient_Armor_Break"));
+			s.aaEffectD = Asset(Obj("Spell_Effect_Ancient_Armor_Break", null, "Spell"));
 			s.barbaricBlowEffect = Asset(Effect("Spell_Effect_BarbaricBlow", true));
 			s.rorEffect = Asset(Effect("Spell_Effect_Rune_of_Reflection", true));
-			s.rorEffectD = Asset(Obj("Spell_Effect_Rune_of_Reflection_Break"));
+			s.rorEffectD = Asset(Obj("Spell_Effect_Rune_of_Reflection_Break", null, "Spell"));
 			var soulShock = Effect("Spell_Effect_SoulShock", false);
 			soulShock.Add<SphereCollider>(c => { c.isTrigger = true; c.radius = 3f; });
 			soulShock.Add<SoulShock>();
