@@ -303,25 +303,10 @@ public class PlayerPath : MonoBehaviour {
 		{
 			obj.GetComponent<Barrel>().mouseOver = over;
 		}
-		if(obj.GetComponent<BossSpinner>() != null)
+		if(WeaponSword.IsBoss(obj))
 		{
-			obj.GetComponent<BossSpinner>().mouseOver = over;
-		}
-		if(obj.GetComponent<BossBoomer>() != null)
-		{
-			obj.GetComponent<BossBoomer>().mouseOver = over;
-		}
-		if(obj.GetComponent<BossGasser>() != null)
-		{
-			obj.GetComponent<BossGasser>().mouseOver = over;
-		}
-		if(obj.GetComponent<BossDriller>() != null)
-		{
-			obj.GetComponent<BossDriller>().mouseOver = over;
-		}
-		if(obj.GetComponent<BossFinalHat>() != null)
-		{
-			obj.GetComponent<BossFinalHat>().mouseOver = over;
+			MonoBehaviour boss = WeaponSword.BossScript(obj);
+			boss.GetType().GetField("mouseOver").SetValue(boss, over);
 		}
 	}
 }

@@ -372,80 +372,25 @@ public class WeaponSword : MonoBehaviour {
 		return BossScript(boss) != null;
 	}
 
-	public static bool BossStaggering(GameObject boss)
+	//the five boss scripts share these fields: staggering, fainted, circle, mouseOver
+	private static object BossField(GameObject boss, string field)
 	{
 		MonoBehaviour b = BossScript(boss);
+		return b.GetType().GetField(field).GetValue(b);
+	}
 
-		if(b is BossSpinner)
-		{
-			return ((BossSpinner)b).staggering;
-		}
-		if(b is BossBoomer)
-		{
-			return ((BossBoomer)b).staggering;
-		}
-		if(b is BossGasser)
-		{
-			return ((BossGasser)b).staggering;
-		}
-		if(b is BossDriller)
-		{
-			return ((BossDriller)b).staggering;
-		}
-		if(b is BossFinalHat)
-		{
-			return ((BossFinalHat)b).staggering;
-		}
-		return false;
+	public static bool BossStaggering(GameObject boss)
+	{
+		return IsBoss(boss) && (bool)BossField(boss, "staggering");
 	}
 
 	public static bool BossFainted(GameObject boss)
 	{
-		MonoBehaviour b = BossScript(boss);
-
-		if(b is BossSpinner)
-		{
-			return ((BossSpinner)b).fainted;
-		}
-		if(b is BossBoomer)
-		{
-			return ((BossBoomer)b).fainted;
-		}
-		if(b is BossGasser)
-		{
-			return ((BossGasser)b).fainted;
-		}
-		if(b is BossDriller)
-		{
-			return ((BossDriller)b).fainted;
-		}
-		if(b is BossFinalHat)
-		{
-			return ((BossFinalHat)b).fainted;
-		}
-		return true;
+		return !IsBoss(boss) || (bool)BossField(boss, "fainted");
 	}
 
 	private static GameObject BossCircle(GameObject boss)
 	{
-		MonoBehaviour b = BossScript(boss);
-
-		if(b is BossSpinner)
-		{
-			return ((BossSpinner)b).circle;
-		}
-		if(b is BossBoomer)
-		{
-			return ((BossBoomer)b).circle;
-		}
-		if(b is BossGasser)
-		{
-			return ((BossGasser)b).circle;
-		}
-		if(b is BossDriller)
-		{
-			return ((BossDriller)b).circle;
-		}
-		return ((BossFinalHat)b).circle;
+		return (GameObject)BossField(boss, "circle");
 	}
 }
