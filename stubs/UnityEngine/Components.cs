@@ -10,11 +10,9 @@ namespace UnityEngine
 	public class Texture : Object { }
 	public class Texture2D : Texture { }
 	public class Sprite : Object { }
-	public class Shader : Object { }
 	public class Material : Object
 	{
 		public Color color = Color.white;
-		public Texture mainTexture;
 	}
 	public class AudioClip : Object
 	{
@@ -35,7 +33,8 @@ namespace UnityEngine
 				if (instance == null)
 				{
 					instance = new Material { name = sharedMaterial == null ? "Default-Material (Instance)" : sharedMaterial.name + " (Instance)" };
-					if (sharedMaterial != null) { instance.color = sharedMaterial.color; instance.mainTexture = sharedMaterial.mainTexture; }
+					if (sharedMaterial != null) instance.color = sharedMaterial.color;
+
 				}
 				return instance;
 			}
@@ -43,37 +42,27 @@ namespace UnityEngine
 		}
 	}
 	public class MeshRenderer : Renderer { }
-	public class SpriteRenderer : Renderer
-	{
-		public Sprite sprite;
-		public Color color = Color.white;
-	}
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop, mute;
+
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
-		public void PlayOneShot(AudioClip c) { }
 	}
 
 	public class Animator : Behaviour
 	{
 		Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		Dictionary<string, float> floats = new Dictionary<string, float>();
 		/// <summary>Stand-in only: triggers set and not yet read.</summary>
 		public readonly List<string> triggers = new List<string>();
-		public float speed = 1f;
 		public void SetBool(string n, bool v) { bools[n] = v; }
 		public bool GetBool(string n) { bool v; return bools.TryGetValue(n, out v) && v; }
-		public void SetFloat(string n, float v) { floats[n] = v; }
-		public float GetFloat(string n) { float v; return floats.TryGetValue(n, out v) ? v : 0f; }
 		public void SetTrigger(string n) { triggers.Add(n); }
-		public void ResetTrigger(string n) { triggers.Remove(n); }
 		/// <summary>Stand-in only: the bools set, for the host's show command.</summary>
 		public IDictionary<string, bool> Bools { get { return bools; } }
 	}
@@ -89,12 +78,8 @@ namespace UnityEngine
 	{
 		public bool enableEmission = true;
 		public bool isPlaying { get; private set; }
-		public bool loop = true;
-		public Color startColor = Color.white;
-		public float emissionRate = 10f, startSize = 1f, startSpeed = 1f, startLifetime = 1f;
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void Emit(int count) { }
 	}
 
 	public enum LightShadows { None, Hard, Soft }
@@ -107,15 +92,13 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public bool isKinematic, useGravity = true;
-		public Vector3 velocity;
+		public bool isKinematic;
 	}
 
 	public class Camera : Behaviour
 	{
 		/// <summary>Screen pixels per world unit of the stand-in's top-down view.</summary>
 		public static float PixelsPerUnit = 20f;
-		public float fieldOfView = 60f;
 		static readonly List<Camera> cameras = new List<Camera>();
 		public Camera() { cameras.Add(this); }
 		public static Camera main
@@ -139,7 +122,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class GUIElement : Behaviour { }
 	public sealed class Event
 	{
 		public static Event current { get { return new Event { mousePosition = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y) }; } }

@@ -1,4 +1,4 @@
-// Stand-in for Unity 4.6's global services: Time, Input, Screen, QualitySettings, RenderSettings, Cursor,
+// Stand-in for Unity 4.6's global services: Time, Input, Screen, QualitySettings, RenderSettings,
 // Application, Debug. They keep the values set; Input adds the members the host uses to press keys and buttons.
 using System;
 using System.Collections.Generic;
@@ -9,16 +9,14 @@ namespace UnityEngine
 	{
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float timeScale = 1f;
-		internal static void Advance(float dt) { unscaledDeltaTime = dt; deltaTime = dt * timeScale; time += deltaTime; }
+		internal static void Advance(float dt) { deltaTime = dt * timeScale; time += deltaTime; }
 		internal static void Reset() { time = 0f; deltaTime = 0f; timeScale = 1f; }
 	}
 
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		public static Vector3 mousePosition { get; private set; }
 
 		public static bool GetKey(KeyCode k) { return held.Contains(k); }
@@ -27,7 +25,8 @@ namespace UnityEngine
 		public static bool GetMouseButton(int b) { return GetKey(KeyCode.Mouse0 + b); }
 		public static bool GetMouseButtonDown(int b) { return GetKeyDown(KeyCode.Mouse0 + b); }
 		public static bool GetMouseButtonUp(int b) { return GetKeyUp(KeyCode.Mouse0 + b); }
-		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
+		/// <summary>No joystick or mouse axes here: always at rest.</summary>
+		public static float GetAxis(string name) { return 0f; }
 
 		/// <summary>Stand-in only: the host presses (true) or releases (false) a key or mouse button (Mouse0..).</summary>
 		public static void SetKey(KeyCode k, bool pressed)
@@ -37,15 +36,8 @@ namespace UnityEngine
 		}
 		/// <summary>Stand-in only: the host places the pointer, in screen pixels.</summary>
 		public static void SetMousePosition(Vector3 p) { mousePosition = p; }
-		/// <summary>Stand-in only: the host sets an input axis.</summary>
-		public static void SetAxis(string name, float v) { axes[name] = v; }
 		internal static void EndFrame() { down.Clear(); up.Clear(); }
-		internal static void Reset() { held.Clear(); down.Clear(); up.Clear(); axes.Clear(); mousePosition = Vector3.zero; }
-	}
-
-	public struct Resolution
-	{
-		public int width, height, refreshRate;
+		internal static void Reset() { held.Clear(); down.Clear(); up.Clear(); mousePosition = Vector3.zero; }
 	}
 
 	public static class Screen
@@ -53,13 +45,10 @@ namespace UnityEngine
 		public static int width = 1280, height = 720;
 		public static bool fullScreen = true;
 		public static bool showCursor = true, lockCursor;
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = refreshRate }; } }
-		static int refreshRate = 60;
 		public static void SetResolution(int w, int h, bool full, int preferredRefreshRate)
 		{
-			width = w; height = h; fullScreen = full; refreshRate = preferredRefreshRate;
+			width = w; height = h; fullScreen = full;
 		}
-		public static void SetResolution(int w, int h, bool full) { SetResolution(w, h, full, refreshRate); }
 	}
 
 	public enum AnisotropicFiltering { Disable, Enable, ForceEnable }
@@ -73,11 +62,6 @@ namespace UnityEngine
 		public static Color ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
 	}
 	public enum CursorMode { Auto, ForceSoftware }
-	public static class Cursor
-	{
-		public static Texture2D texture { get; private set; }
-		public static void SetCursor(Texture2D t, Vector2 hotspot, CursorMode mode) { texture = t; }
-	}
 
 	public static class Application
 	{
