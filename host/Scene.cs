@@ -225,8 +225,8 @@ public static class Scene
 			o.musicManagerObject = musicManager; o.soundManagerObject = soundManager;
 			o.optionsMenu = optionsCanvas; o.mainMenu = mainMenuCanvas; o.pauseMenu = pauseCanvas; o.bindMenu = bindCanvas;
 			o.mainLight = mainLight; o.menuLight = menuLight; o.narrationCanvas = narrationCanvas.gameObject;
-			o.musicSlider = MakeSlider(optionsCanvas, "MusicSlider", 10f, 10f); o.soundSlider = MakeSlider(optionsCanvas, "SoundSlider", 10f, 10f);
-			o.brightnessSlider = MakeSlider(optionsCanvas, "BrightnessSlider", 10f, 5f); o.rotateSlider = MakeSlider(optionsCanvas, "RotateSlider", 360f, 90f);
+			o.musicSlider = MakeSlider(optionsCanvas, "MusicSlider", 10f, o.ChangeMusicVolume); o.soundSlider = MakeSlider(optionsCanvas, "SoundSlider", 10f, o.ChangeSoundVolume);
+			o.brightnessSlider = MakeSlider(optionsCanvas, "BrightnessSlider", 5f, o.ChangeBrightness); o.rotateSlider = MakeSlider(optionsCanvas, "RotateSlider", 90f, o.ChangeRotateSpeed);
 			o.res1 = 1280; o.res2 = 720; o.brightnessValue = 5f;
 		});
 		pauseCanvas.gameObject.Add<PauseMenu>(p =>
@@ -262,10 +262,11 @@ public static class Scene
 		foreach (GameObject g in World.SceneObjects.Where(g => g.transform.parent == null)) Blanks(g);
 	}
 
-	static Slider MakeSlider(Canvas canvas, string name, float max, float value)
+	/// <summary>An options slider whose moves call its OptionsMenu method, as the scene wires them.</summary>
+	static Slider MakeSlider(Canvas canvas, string name, float value, System.Action<float> changed)
 	{
 		var s = UI<Slider>(canvas.gameObject, name);
-		s.maxValue = max; s.value = value;
+		s.value = value; s.onValueChanged.AddListener(changed);
 		return s;
 	}
 }

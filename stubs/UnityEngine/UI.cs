@@ -19,7 +19,6 @@ namespace UnityEngine.UI
 	public class Image : Graphic
 	{
 		public Sprite sprite;
-		public float fillAmount = 1f;
 	}
 	public class Text : Graphic
 	{
@@ -27,6 +26,15 @@ namespace UnityEngine.UI
 	}
 	public class Slider : Behaviour
 	{
-		public float value, minValue, maxValue = 1f;
+		// As Unity's: a new value is handed to each listener that the scene wired to the slider.
+		public class SliderEvent
+		{
+			readonly System.Collections.Generic.List<System.Action<float>> listeners = new System.Collections.Generic.List<System.Action<float>>();
+			public void AddListener(System.Action<float> call) { listeners.Add(call); }
+			public void Invoke(float value) { foreach (var call in listeners) call(value); }
+		}
+		public SliderEvent onValueChanged = new SliderEvent();
+		float current;
+		public float value { get { return current; } set { if (current == value) return; current = value; onValueChanged.Invoke(value); } }
 	}
 }

@@ -36,8 +36,7 @@ public class MenuTests : Play
 		var options = Get<OptionsMenu>("OptionsCanvas");
 		Do("call MainMenuCanvas MainMenu OptionsPress", "call OptionsCanvas OptionsMenu FullscreenToggle", "call OptionsCanvas OptionsMenu VSyncToggle",
 			"call OptionsCanvas OptionsMenu ShadowToggle", "call OptionsCanvas OptionsMenu ColorToggle4",
-			"set MusicSlider Slider value 5", "call OptionsCanvas OptionsMenu ChangeMusicVolume 5",
-			"set RotateSlider Slider value 30", "call OptionsCanvas OptionsMenu ChangeRotateSpeed 30", "wait 1.5");
+			"set MusicSlider Slider value 5", "set RotateSlider Slider value 30", "wait 1.5");
 		Assert.False(Screen.fullScreen);
 		Assert.Equal(1, QualitySettings.vSyncCount);
 		Assert.Equal("On", options.vSyncText.text);
@@ -57,8 +56,16 @@ public class MenuTests : Play
 	public void ASecondStartRestoresOptionsKeysAndStats()
 	{
 		Do("call MainMenuCanvas MainMenu OptionsPress", "call OptionsCanvas OptionsMenu VSyncToggle", "call OptionsCanvas OptionsMenu ColorToggle4",
-			"set BindCanvas Remapper kcRoll Space", "set StatsCanvas GameStats enemiesDefeated 7", "call OptionsCanvas OptionsMenu Back");
-		Scene.Load(data);
+			"set BindCanvas Remapper kcRoll Space", "set StatsCanvas GameStats enemiesDefeated 7",
+			"set MusicSlider Slider value 4", "set SoundSlider Slider value 3", "set BrightnessSlider Slider value 8", "call OptionsCanvas OptionsMenu Back");
+		for (int start = 2; start <= 3; start++)
+		{
+			Scene.Load(data);
+			var restored = Get<OptionsMenu>("OptionsCanvas");
+			Assert.Equal(new[] { 4f, 3f, 8f }, new[] { restored.musicVolume, restored.soundVolume, restored.brightnessValue });
+			Assert.Equal(0.8f, RenderSettings.ambientLight.r, 3);
+			Do("call MainMenuCanvas MainMenu OptionsPress", "call OptionsCanvas OptionsMenu Back");
+		}
 		var options = Get<OptionsMenu>("OptionsCanvas");
 		Assert.True(options.vSyncOn);
 		Assert.Equal(1, options.colorNumber4);
