@@ -167,7 +167,7 @@ namespace UnityEngine
 				bool ready;
 				if (c.waitFor is WaitForEndOfFrame) ready = endOfFrame;
 				else if (endOfFrame) ready = false;
-				else if (c.waitFor is WaitForSeconds) ready = Time.time >= c.resumeAt;
+				else if (c.waitFor is WaitForSeconds) ready = Time.time > c.resumeAt + 0.001f;  // the first frame after the end: Unity's uneven frames always run over
 				else if (c.waitFor is Coroutine) ready = ((Coroutine)c.waitFor).done;
 				else ready = frameCount >= c.resumeFrame;
 				if (ready) Advance(c);

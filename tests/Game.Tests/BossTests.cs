@@ -140,18 +140,13 @@ public class BossTests : Play
 		Level("Woods");
 		Do("set Boy VitalManager invincible true");
 		var gasser = Get<BossGasser>("Guardian_Gasser1");
-		float noticed = Time.time;
 		EnterBossRoom();
 		Assert.True(WaitFor(() => Exists("GasBomb1(Clone)"), 1f));
 		Transform bomb = Commands.Find("GasBomb1(Clone)/GuardianEffect").transform;
 		Vector3 from = bomb.position;
 		Do("wait 0.5");
 		Assert.True(Vector3.Distance(from, bomb.position) > 2.5f, from + " " + bomb.position);         // it flies
-		// the 40 shots of 0.2 s and the 8 s phase timer end on the same frame at a steady 30 fps (in Unity each wait runs
-		// a little over and the timer wins): switch to phase 2 just before, as the timer does, for the drop bombs to follow
-		Assert.True(WaitFor(() => Time.time >= noticed + 7.8f, 8f));
-		Do("set Guardian_Gasser1 BossGasser phaseNumber 2");
-		Assert.True(WaitFor(() => Exists("GasDropBomb1(Clone)"), 2f));
+		Assert.True(WaitFor(() => Exists("GasDropBomb1(Clone)"), 10f));          // after its 8 s of gas bombs
 		var drops = new System.Collections.Generic.List<Vector3>();
 		WaitFor(() => { drops.AddRange(World.SceneObjects.Where(g => g.name == "GasDropBomb1(Clone)").Select(g => g.transform.position)); return false; }, 4f);
 		foreach (int i in Enumerable.Range(1, 8))
@@ -213,7 +208,6 @@ public class BossTests : Play
 		Level("Snow");
 		Do("set Boy VitalManager invincible true");
 		var hat = Get<BossFinalHat>("Guardian_Final_Hat");
-		float noticed = Time.time;
 		EnterBossRoom();
 		var seen = new System.Collections.Generic.HashSet<GameObject>();
 		var volleys = new System.Collections.Generic.List<float[]>();
@@ -230,9 +224,7 @@ public class BossTests : Play
 		float turn = hat.transform.eulerAngles.y;
 		Do("wait 0.5");
 		Assert.NotEqual(turn, hat.transform.eulerAngles.y, 0);                      // ...on a turning hat: spirals
-		Assert.True(WaitFor(() => Time.time >= noticed + 13.8f, 14f));       // as for the gasser: phase 2 just before its timer
-		Do("set Guardian_Final_Hat BossFinalHat phaseNumber 2");
-		Assert.True(WaitFor(() => Exists("FireDropBomb1(Clone)"), 2f));
+		Assert.True(WaitFor(() => Exists("FireDropBomb1(Clone)"), 16f));
 		NoHarmUntilItStaggers("Guardian_Final_Hat", () => hat.staggering, 11f);
 		Assert.True(WaitFor(() => !hat.staggering, 11f));
 		Do("click 1 36 26");

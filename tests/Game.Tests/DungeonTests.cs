@@ -170,12 +170,12 @@ public class DungeonTests : Play
 	{
 		Level(1, level);
 		Transform enemy = Commands.Find(name).transform;
-		Do("click 1 30 25", "wait 5.5", "click 1 44.5 20");           // around the guard of the room before
+		Do("click 1 30 25", "wait 5.6", "click 1 44.5 20");           // around the guard of the room before
 		Assert.True(WaitFor(() => GameObject.Find(effect) != null, 8f));
 		var hit = GameObject.Find(effect).GetComponentInChildren<LurkerAttackDmg>();
 		Assert.True(WaitFor(() => hit.hasDamagedPlayer, 0.5f));
 		Assert.Equal(1, Boy.curHP);
-		Assert.True(WaitFor(() => !hit.GetComponent<Collider>().enabled, 0.6f)); // a short-lived hit box
+		Assert.True(WaitFor(() => !hit.GetComponent<Collider>().enabled, 0.7f)); // a short-lived hit box
 
 		// sneaking round it: the next blast touches the boy and spares him
 		Do("hold LeftControl");
@@ -341,7 +341,7 @@ public class DungeonTests : Play
 		Level(8);
 		var secret = Get<SecretRoom>("SecretWall");
 		var narrator = Get<NarrationManager>("xNarrationManager");
-		Do("wait 1");
+		Do("wait 1.1");
 		Assert.False(secret.actualRoom.activeSelf);
 		Assert.True(secret.secretHint.activeSelf);
 		Do("click 1 25 33", "wait 4.3", "click 1 33.5 33", "wait 2.2", "click 1 33.5 42.5");
@@ -366,7 +366,7 @@ public class DungeonTests : Play
 		var narrator = Get<NarrationManager>("xNarrationManager");
 		Do("wait 8.5");
 		Assert.Null(bars.lastPlayed);
-		Assert.True(WaitFor(() => bars.lastPlayed != null, 1.5f));
+		Assert.True(WaitFor(() => bars.lastPlayed != null, 2f));
 		Assert.True(Get<AudioSource>("DungeonCellBars").isPlaying);
 		int frames = 0;
 		Assert.True(WaitFor(() => { frames++; return narrator.startLines2Sub.Contains(narrator.subtitlesText.text); }, 2.5f));
