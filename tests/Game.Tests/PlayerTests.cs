@@ -57,6 +57,8 @@ public class PlayerTests : Play
 		Assert.Equal(Boy.transform.position + Get<PlayerCam>("Main Camera").offset, Commands.Find("Main Camera").transform.position);
 		Do("set BindCanvas Remapper movementKey 0", "click 0 " + XZ(start), "wait 1.5"); // rebound: the left button moves
 		Assert.Equal(start, Boy.transform.position);
+		Do("click 0 " + XZ(dest), "wait 0.5", "click 0 " + XZ(start), "wait 1");    // back to the spot he last stopped at
+		Assert.Equal(start, Boy.transform.position);
 	}
 
 	[Fact]

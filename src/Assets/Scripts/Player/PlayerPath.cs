@@ -21,7 +21,7 @@ public class PlayerPath : MonoBehaviour {
 	public GameObject clickEffect;
 	public GameObject swordCone;
 	public float stopDistance = 0.1f;
-	private Vector3 arrivedAt;
+	private Vector3? arrivedAt;//the destination last reached; a click sets a new one, even on the same spot
 	public bool isMoving;
 
 	private WeaponSword swordScript;
@@ -129,6 +129,7 @@ public class PlayerPath : MonoBehaviour {
 			Vector3 dest = hit.point;
 			dest.y = transform.position.y;
 			target = dest;
+			arrivedAt = null;
 
 			//instantiates a move flag at position wanted
 			if(Input.GetMouseButtonDown(remapperScript.movementKey))
