@@ -409,7 +409,7 @@ static class Prefabs
 			Zone(p, 1f, 0.4f, 1f);
 			p.Add<PuzzlePlate>(s => { s.platesInRoom = plates; s.plateNumber = plates.Length; });
 		}
-		foreach (GameObject c in cubes) { c.Add<MeshRenderer>(); c.Box(0.8f, 0.8f, 0.8f).center = new Vector3(0, 0.4f, 0); c.Add<PushableCube>(); }
+		foreach (GameObject c in cubes) { c.Add<MeshRenderer>(); c.Box(0.8f, 0.8f, 0.8f).center = new Vector3(0, 0.4f, 0); c.Add<Rigidbody>(); c.Add<PushableCube>(); }
 		r.Spot("PuzzleReset", 1f, 3f).Add<ResetPuzzle>(p => p.cubesInRoom = cubes);
 	}
 

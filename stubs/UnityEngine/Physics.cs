@@ -1,6 +1,6 @@
 // Stand-in for Unity 4.6's physics: colliders with world bounds from their transform (axis-aligned boxes),
 // Physics.Raycast against those bounds, and the trigger messages that World sends each frame.
-// There is no physics engine: nothing falls, pushes or collides.
+// There is no physics engine: nothing falls or collides; World only pushes a body out of the way of what runs into it.
 using System;
 using System.Linq;
 

@@ -245,6 +245,7 @@ namespace UnityEngine
 		{
 			var cols = scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>())
 				.Where(c => c.enabled && !c.destroyed).ToList();
+			Push(cols);
 			var bounds = cols.Select(c => c.bounds).ToList();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < cols.Count; i++)
@@ -255,6 +256,19 @@ namespace UnityEngine
 			foreach (var p in now) Touch(p, touching.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter");
 			foreach (var p in touching.Where(p => !now.Contains(p))) Touch(p, "OnTriggerExit");
 			touching = now;
+		}
+		/// <summary>The one push of the stand-in's physics: a body (a non-kinematic Rigidbody) that a solid collider runs
+		/// into is moved out of its way, along the flat axis it is least deep in.</summary>
+		static void Push(List<Collider> cols)
+		{
+			foreach (Collider body in cols.Where(c => !c.isTrigger && c.rigidbody != null && !c.rigidbody.isKinematic))
+				foreach (Collider mover in cols.Where(c => !c.isTrigger && c.gameObject != body.gameObject))
+				{
+					Bounds b = body.bounds, m = mover.bounds;
+					if (!b.Intersects(m)) continue;
+					Vector3 d = b.center - m.center, depth = b.extents + m.extents - new Vector3(Math.Abs(d.x), 0, Math.Abs(d.z));
+					body.transform.position += depth.x < depth.z ? new Vector3(Math.Sign(d.x) * depth.x, 0, 0) : new Vector3(0, 0, Math.Sign(d.z) * depth.z);
+				}
 		}
 		static void Touch((Collider a, Collider b) p, string message)
 		{

@@ -314,20 +314,20 @@ public class DungeonTests : Play
 	{
 		Level(8);
 		foreach (Door d in Doors) d.LockThis();                            // staging: locked in
+		EnemyNear("Rat", 28, 42).SetActive(false);                        // and the room's rat away
 		GameObject room = Commands.Find("xDungeonRoom4(Clone)");
 		var plates = room.GetComponentsInChildren<PuzzlePlate>();
 		PuzzlePlate a = plates.Single(p => Flat(p.transform.position, new Vector3(33.5f, 0, 40)) < 0.1f), b = plates.Single(p => p != a);
 		Transform cube = Commands.Find("xDungeonRoom4(Clone)/PushableCube").transform;
 		Vector3 start = cube.position;
-		const string onA = "set xDungeonRoom4(Clone)/PushableCube Transform position 33.5,0,40"; // pushed: the stand-in has no physics to push it
-		Do(onA, "wait 0.2");
-		Assert.True(a.lit && !b.lit && !a.puzzleSolved);
-		Do("key P", "wait 0.2");
+		Do("click 1 25 33", "wait 4.3", "click 1 30.5 40", "wait 2.5", "click 1 32.5 40", "wait 1");  // walks into cube A: it goes ahead onto plate A
+		Assert.True(a.blockOnPlate && a.lit && !b.lit && !a.puzzleSolved);
+		Do("click 1 30.5 40", "wait 1", "key P", "wait 0.2");
 		Assert.Equal(start, cube.position);
 		Assert.False(a.lit);
 		Assert.True(Doors.All(d => d.locked));
 
-		Do(onA, "click 1 25 33", "wait 4.3", "click 1 33.5 33", "wait 2.2", "click 1 33.5 38", "wait 1.5");
+		Do("click 1 32.5 40", "wait 1", "click 1 32.5 39", "wait 0.5", "click 1 33.5 38", "wait 1");
 		Assert.True(b.lit && a.puzzleSolved && b.puzzleSolved);
 		Assert.True(Doors.All(d => !d.locked));
 		Do("key P", "click 1 33.5 36", "wait 1");
