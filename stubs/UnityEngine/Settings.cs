@@ -68,11 +68,10 @@ namespace UnityEngine
 		/// <summary>A writable folder; the host (and each test) chooses it.</summary>
 		public static string dataPath = ".";
 		public static bool quitting { get; private set; }
-		/// <summary>Stand-in only: the addresses OpenURL was asked to open.</summary>
-		public static readonly List<string> openedURLs = new List<string>();
 		public static void Quit() { quitting = true; }
-		public static void OpenURL(string url) { openedURLs.Add(url); }
-		internal static void Reset() { quitting = false; openedURLs.Clear(); }
+		/// <summary>There is no browser: the address is printed for the one who runs the game.</summary>
+		public static void OpenURL(string url) { Console.WriteLine("Application.OpenURL: " + url); }
+		internal static void Reset() { quitting = false; }
 	}
 
 	public static class Debug

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -93,8 +95,13 @@ public class MenuTests : Play
 		Do("call MainMenuCanvas MainMenu CreditsPress", "key P", "wait 2");
 		Assert.True(Get<MenuCredits>("CreditsCanvas").scrollStarted);
 		Assert.True(Commands.Find("CreditsCanvas/CreditsText").transform.localPosition.y > -228f);
-		Do("call xNarrationManager CreditManager OpenIGLink", "call xNarrationManager CreditManager OpenGRLink");
-		Assert.Equal(2, Application.openedURLs.Count);
+		TextWriter console = Console.Out;
+		var shown = new StringWriter();
+		Console.SetOut(shown);
+		try { Do("call xNarrationManager CreditManager OpenIGLink", "call xNarrationManager CreditManager OpenGRLink"); }
+		finally { Console.SetOut(console); }
+		Assert.Equal("Application.OpenURL: http://campaign.example/at/game" + Environment.NewLine
+			+ "Application.OpenURL: http://community.example/sharedfiles/filedetails/?id=0" + Environment.NewLine, shown.ToString());
 		Do("key Escape");
 		Assert.True(Get<MainMenu>("MainMenuCanvas").playButton.enabled);
 	}
