@@ -8,19 +8,12 @@ using Xunit;
 /// at (41,40), the way in at x 35.5, the lock trigger at x 37.5 and the stairs at (44,43.5).</summary>
 public class BossTests : Play
 {
-	static VitalManager Boy { get { return Get<VitalManager>("Boy"); } }
 	static int Keys { get { return GameObject.FindGameObjectsWithTag("Key").Length; } }
 	static bool Exists(string name) { return World.SceneObjects.Any(g => g.name == name && g.activeInHierarchy); }
 	static string Subtitle { get { return Get<Text>("NarrationCanvas/SubtitlesText").text; } }
 	static string Music { get { return Get<MusicManager>("xMusicManager").GetComponents<AudioSource>().Last().clip?.name; } }
 	static string BarSound { get { return string.Join(",", Get<BossBars>("BossBars").GetComponents<AudioSource>().Select(a => a.clip.name)); } }
 	static bool AllDoorsUnlocked { get { return GameObject.FindGameObjectsWithTag("Door").All(d => !d.GetComponent<Door>().locked); } }
-
-	static bool WaitFor(Func<bool> done, float seconds)
-	{
-		for (int i = 0; i < seconds * 30 && !done(); i++) World.Step();
-		return done();
-	}
 
 	/// <summary>Starts the level from the level select and waits until its boss room's lock trigger is armed.</summary>
 	void Level(string level)
@@ -179,13 +172,13 @@ public class BossTests : Play
 
 		Put(a.transform.position.x, a.transform.position.z);               // right on a staggered driller: no harm
 		Do("wait 1");
-		Assert.Equal(2, Boy.curHP);
+		Assert.Equal(2, Vitals.curHP);
 		Put(37.5f, 33);
 		Assert.True(WaitFor(() => !b.staggering, 6f));
 		Do("wait 0.5");
 		Put(b.transform.position.x, b.transform.position.z);               // right on a running one: hurt
 		Do("wait 0.2");
-		Assert.Equal(1, Boy.curHP);
+		Assert.Equal(1, Vitals.curHP);
 		Do("set Boy VitalManager invincible true");
 		Put(37.5f, 33);
 

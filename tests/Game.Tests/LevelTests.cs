@@ -11,8 +11,6 @@ public class LevelTests : Play
 {
 	void Start(string level) { Do("call MainMenuCanvas MainMenu Play", "call MainMenuCanvas MainMenu Play" + level); }
 
-	static string[] Names(string tag) { return GameObject.FindGameObjectsWithTag(tag).Select(g => g.name).ToArray(); }
-
 	static Text Subtitles { get { return Get<Text>("NarrationCanvas/SubtitlesText"); } }
 
 	static string At(string format, params object[] args) { return string.Format(CultureInfo.InvariantCulture, format, args); }
@@ -61,14 +59,14 @@ public class LevelTests : Play
 		WalkInto("TutorialRoom(Clone)/Stairs");
 		Do("wait 1");
 		Assert.True(Get<SetupLevelGen>("xManager").inDungeon);
-		Assert.Contains("xDungeonRoomBareStart(Clone)", Names("Room"));
+		Assert.Contains("xDungeonRoomBareStart(Clone)", Tagged("Room"));
 		WalkInto("xDungeonRoomBareBoss(Clone)/Stairs");
 		Do("wait 2");
 		var credits = Get<CreditManager>("xNarrationManager");
 		Assert.True(credits.inDemoEndScreen && credits.demoEndCanvas.activeSelf);
 		Assert.Equal(1, Get<GameStats>("StatsCanvas").endOfDemoReached);
 		Assert.True(Get<SetupLevelGen>("xManager").inDungeon); // no castle in the demo
-		Assert.Empty(Names("Room"));
+		Assert.Empty(Tagged("Room"));
 		Do("key Escape");
 		Assert.False(Get<PauseMenu>("PauseMenuCanvas").gamePaused);
 	}
@@ -84,7 +82,7 @@ public class LevelTests : Play
 		var astar = Get<AstarPath>("A*");
 		Start(level);
 		Do("wait 1.5");
-		string[] rooms = Names("Room");
+		string[] rooms = Tagged("Room");
 		int n = Get<Generator>("xManager").roomNumber;
 		Assert.Single(rooms, r => r == "x" + level + "RoomBareStart(Clone)");
 		Assert.Single(rooms, r => r == "x" + level + "RoomBareBoss(Clone)");
@@ -92,10 +90,10 @@ public class LevelTests : Play
 		Assert.Equal(3, rooms.Count(r => r.Contains("CombatRoom") || r.Contains("MagicRoom") || r.Contains("DealRoom")));
 		Assert.InRange(rooms.Count(r => r.Contains("Sideroom")), 0, 2 * n);
 		Assert.All(rooms.Where(r => !r.Contains("Combat") && !r.Contains("Magic")), r => Assert.StartsWith("x" + level, r));
-		Assert.NotEmpty(Names("Wall"));
-		Assert.All(Names("Wall"), w => Assert.StartsWith(walls, w));
-		Assert.NotEmpty(Names("DoorCol"));
-		Assert.Contains(boss, Names("Boss"));
+		Assert.NotEmpty(Tagged("Wall"));
+		Assert.All(Tagged("Wall"), w => Assert.StartsWith(walls, w));
+		Assert.NotEmpty(Tagged("DoorCol"));
+		Assert.Contains(boss, Tagged("Boss"));
 		Assert.Equal(banner, Get<Text>("LevelNameText").text);
 		Assert.All(GameObject.FindGameObjectsWithTag("Door"), d => Assert.False(d.GetComponent<Door>().locked));
 		Assert.True(astar.scans >= 2);
@@ -124,8 +122,8 @@ public class LevelTests : Play
 			Assert.False(Get<DealManager>("DealCanvas").dealTaken);
 			Do("wait 0.6");
 			Assert.Equal(new[] { setup.inDungeon, setup.inCastle, setup.inWoods, setup.inMines, setup.inSnow }, levels.Select(l => l == levels[i]));
-			Assert.Contains("x" + levels[i] + "RoomBareStart(Clone)", Names("Room"));
-			Assert.DoesNotContain(stairs.Split('/')[0], Names("Room"));
+			Assert.Contains("x" + levels[i] + "RoomBareStart(Clone)", Tagged("Room"));
+			Assert.DoesNotContain(stairs.Split('/')[0], Tagged("Room"));
 			Assert.Same(clips[i], Commands.Find("xMusicManager").GetComponent<AudioSource>().clip);
 			stairs = "x" + levels[i] + "RoomBareBoss(Clone)/Stairs";
 		}
@@ -163,7 +161,7 @@ public class LevelTests : Play
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(Get<MainMenu>("MainMenuCanvas").inMainMenu && Get<MainMenu>("MainMenuCanvas").playButton.enabled);
 		Assert.True(Get<SetupLevelGen>("xManager").inTutorial);
-		Assert.Empty(Names("Room").Concat(Names("Wall")).Concat(Names("Enemy")).Concat(Names("Container")).Concat(Names("Boss")));
+		Assert.Empty(Tagged("Room").Concat(Tagged("Wall")).Concat(Tagged("Enemy")).Concat(Tagged("Container")).Concat(Tagged("Boss")));
 		var vitals = Get<VitalManager>("Boy");
 		Assert.Equal(new[] { 3, 2, 3, 2 }, new[] { vitals.maxHP, vitals.curHP, vitals.maxMP, vitals.curMP });
 		Assert.Equal(Vector3.zero, Commands.Find("Boy").transform.position);
@@ -181,8 +179,8 @@ public class LevelTests : Play
 		Do("call PauseMenuCanvas PauseMenu SkipTutorial", "wait 1.5");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(Get<SetupLevelGen>("xManager").inDungeon);
-		Assert.Contains("xDungeonRoomBareStart(Clone)", Names("Room"));
-		Assert.DoesNotContain("TutorialRoom(Clone)", Names("Room"));
+		Assert.Contains("xDungeonRoomBareStart(Clone)", Tagged("Room"));
+		Assert.DoesNotContain("TutorialRoom(Clone)", Tagged("Room"));
 	}
 
 	[Fact]

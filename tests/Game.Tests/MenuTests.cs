@@ -7,9 +7,11 @@ using Xunit;
 public class MenuTests : Play
 {
 	[Fact]
-	public void SubMenusOpenAndThePauseKeyGoesBack()
+	public void StartsIntoTheMainMenuWhoseSubMenusOpenAndThePauseKeyGoesBack()
 	{
 		var menu = Get<MainMenu>("MainMenuCanvas");
+		Assert.Contains("inMainMenu = True", Do("wait 10", "show MainMenuCanvas MainMenu"));  // and idles there
+		Assert.True(menu.playButton.enabled && menu.optionsButton.enabled && menu.quitButton.enabled);
 		foreach (string press in new[] { "OptionsPress", "CreditsPress", "StatsPress" })
 		{
 			Do("call MainMenuCanvas MainMenu " + press);
@@ -57,6 +59,7 @@ public class MenuTests : Play
 	[Fact]
 	public void ASecondStartRestoresOptionsKeysAndStats()
 	{
+		Assert.True(File.Exists(Path.Combine(data, "saveData.dat")));                        // the first start saves
 		Do("call MainMenuCanvas MainMenu OptionsPress", "call OptionsCanvas OptionsMenu VSyncToggle", "call OptionsCanvas OptionsMenu ColorToggle4",
 			"set BindCanvas Remapper kcRoll Space", "set StatsCanvas GameStats enemiesDefeated 7",
 			"set MusicSlider Slider value 4", "set SoundSlider Slider value 3", "set BrightnessSlider Slider value 8", "call OptionsCanvas OptionsMenu Back");

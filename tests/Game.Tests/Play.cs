@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -26,6 +27,24 @@ public abstract class Play : IDisposable
 	}
 
 	protected static T Get<T>(string obj) where T : Component { return Commands.Find(obj).GetComponent<T>(); }
+
+	protected static GameObject Boy { get { return Commands.Find("Boy"); } }
+	protected static VitalManager Vitals { get { return Get<VitalManager>("Boy"); } }
+	protected static WeaponSword Sword { get { return Get<WeaponSword>("Boy/SwordCone"); } }
+	protected static GameStats Stats { get { return Get<GameStats>("StatsCanvas"); } }
+	protected static string[] Tagged(string tag) { return GameObject.FindGameObjectsWithTag(tag).Select(g => g.name).ToArray(); }
+
+	/// <summary>Steps frame by frame until done, for at most that many game seconds.</summary>
+	protected static bool WaitFor(Func<bool> done, float seconds)
+	{
+		for (int i = 0; i < seconds * 30 && !done(); i++) World.Step();
+		return done();
+	}
+
+	/// <summary>A point as the click and point commands take it.</summary>
+	protected static string XZ(Vector3 p) { return string.Format(CultureInfo.InvariantCulture, "{0} {1}", p.x, p.z); }
+
+	protected static float Flat(Vector3 a, Vector3 b) { a.y = b.y = 0; return Vector3.Distance(a, b); }
 
 	protected static void NoErrors() { Assert.Empty(World.Errors.Select(e => e.ToString())); }
 

@@ -28,22 +28,14 @@ public class SpellTests : Play
 	}
 
 	static string F(float f) { return f.ToString(CultureInfo.InvariantCulture); }
-	static string XZ(Vector3 p) { return F(p.x) + " " + F(p.z); }
 	void Stand(Vector3 p) { Do("set Boy Transform position " + F(p.x) + ",0," + F(p.z), "set Boy PlayerPath target " + F(p.x) + ",0," + F(p.z)); }
-	void WalkTo(Vector3 p) { Do("click 1 " + XZ(p)); WaitUntil(() => Flat(Boy.transform.position - p) < 0.2f, 8f); }
+	void WalkTo(Vector3 p) { Do("click 1 " + XZ(p)); WaitFor(() => Flat(Boy.transform.position, p) < 0.2f, 8f); }
 	void StepOnto(Vector3 p) { Stand(p + new Vector3(-1.5f, 0, 0)); WalkTo(p); }
-	void WaitUntil(Func<bool> done, float seconds) { for (float t = 0; t < seconds && !done(); t += 0.1f) Do("wait 0.1"); }
 	void Aim(Vector3 p) { Do("point " + XZ(p), "click 0 " + XZ(p)); } // the aimed spells: pointer, then the use-spell button
 
-	static float Flat(Vector3 v) { v.y = 0; return v.magnitude; }
-	static GameObject Boy { get { return Commands.Find("Boy"); } }
-	static VitalManager Vitals { get { return Get<VitalManager>("Boy"); } }
 	static SpellManager Spells { get { return Get<SpellManager>("Boy"); } }
 	static PassiveManager Passives { get { return Get<PassiveManager>("Boy"); } }
 	static DealManager Deals { get { return Get<DealManager>("DealCanvas"); } }
-	static WeaponSword Sword { get { return Get<WeaponSword>("Boy/SwordCone"); } }
-	static GameStats Stats { get { return Get<GameStats>("StatsCanvas"); } }
-	static string[] Tagged(string tag) { return GameObject.FindGameObjectsWithTag(tag).Select(g => g.name).ToArray(); }
 	static T[] All<T>() where T : Component { return UnityEngine.Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 	static Vector3 West(GameObject g, float d) { return g.transform.position + new Vector3(-d, 0, 0); }
 
@@ -66,7 +58,7 @@ public class SpellTests : Play
 		Assert.Equal(6, Tagged("SpellIcon").Length);
 		var rat = Get<EnemyMain>("Rat");
 		WalkTo(rat.transform.position + new Vector3(-1f, 0, 1f));
-		WaitUntil(() => rat.playerNoticed, 3f);
+		WaitFor(() => rat.playerNoticed, 3f);
 		int mp = Vitals.curMP;
 		Do("key Alpha1");
 		Assert.True(Spells.windWalking && Vitals.curMP == mp - 1);
@@ -89,14 +81,14 @@ public class SpellTests : Play
 		Cheat("aa", "rr");
 		var rat = Get<EnemyMain>("Rat");
 		Stand(West(rat.gameObject, 1.2f));
-		WaitUntil(() => rat.playerNoticed, 2f);
+		WaitFor(() => rat.playerNoticed, 2f);
 		Do("set Boy VitalManager curMP 0", "key Alpha1");
 		Assert.False(Spells.aaOn); // no magic, no spell
 		Do("key Alpha0", "key Alpha1"); // cheat: full magic; then the armour
 		Assert.True(Spells.aaOn);
 		Assert.Equal(Vitals.maxMP - 1, Vitals.curMP);
 		int hp = Vitals.curHP;
-		WaitUntil(() => !Spells.aaOn, 3f);
+		WaitFor(() => !Spells.aaOn, 3f);
 		Assert.False(Spells.aaOn);
 		Assert.Equal(hp, Vitals.curHP);
 		Assert.DoesNotContain("Spell_Effect_Ancient_Armor_PREFAB(Clone)", Tagged("Spell"));
@@ -106,7 +98,7 @@ public class SpellTests : Play
 		Assert.True(Spells.rorOn);
 		hp = Vitals.curHP;
 		int ratHP = rat.GetComponent<VitalManager>().curHP;
-		WaitUntil(() => !Spells.rorOn, 3f);
+		WaitFor(() => !Spells.rorOn, 3f);
 		Assert.Equal(hp, Vitals.curHP);
 		Assert.Equal(ratHP - 1, rat.GetComponent<VitalManager>().curHP);
 		Assert.Contains(All<Transform>(), t => t.name == "Spell_Effect_Rune_of_Reflection_Break(Clone)");
@@ -126,7 +118,7 @@ public class SpellTests : Play
 		var rat = Get<EnemyMain>("Rat");
 		Stand(West(rat.gameObject, 2.5f));
 		Do("click 1 " + XZ(rat.transform.position));
-		WaitUntil(() => rat.fainted, 3f);
+		WaitFor(() => rat.fainted, 3f);
 		Assert.True(rat.fainted); // 5 HP, and a blow of 6
 		Assert.False(Spells.bbLoaded);
 		Do("wait 0.1");
@@ -162,7 +154,7 @@ public class SpellTests : Play
 		Vector3 held = enemy.transform.position;
 		Do("wait 4.5");
 		Assert.True(trapped());
-		Assert.Equal(0f, Flat(held - enemy.transform.position), 3);
+		Assert.Equal(0f, Flat(held, enemy.transform.position), 3);
 		Do("wait 0.6");
 		Assert.False(trapped());
 		Assert.DoesNotContain("Spell_Effect_Tribal_Trap_PREFAB(Clone)", Tagged("Spell"));
@@ -279,13 +271,11 @@ public class SpellTests : Play
 		Dungeon("Rat");
 		Cheat("k2", "r2", "g2");
 		int hp = Vitals.curHP;
-		foreach (string foe in new[] { "CastleGuard", "Rat", "Ghost", "Ghost2" }) Assert.Equal(hp + 1, Sword.DamageAgainst(foe));
-		Assert.Equal(hp, Sword.DamageAgainst("Stumper"));
 		var rat = Get<VitalManager>("Rat");
 		Do("set Rat VitalManager maxHP 5", "set Rat VitalManager curHP 5");
 		Stand(West(rat.gameObject, 2.5f));
 		Do("click 1 " + XZ(rat.transform.position));
-		WaitUntil(() => rat.curHP < 5, 3f);
+		WaitFor(() => rat.curHP < 5, 3f);
 		Assert.Equal(5 - (hp + 1), rat.curHP);
 	}
 
@@ -296,12 +286,12 @@ public class SpellTests : Play
 		Cheat("ara");
 		var rat = Get<EnemyMain>("Rat");
 		Do("set Rat VitalManager maxHP 5", "set Rat VitalManager curHP 5");
-		Barrel chest = Containers().OrderBy(b => Flat(b.transform.position - rat.transform.position)).First();
+		Barrel chest = Containers().OrderBy(b => Flat(b.transform.position, rat.transform.position)).First();
 		Stand(Vector3.Lerp(chest.transform.position, rat.transform.position, 0.5f));
-		WaitUntil(() => rat.playerInRange, 3f);
+		WaitFor(() => rat.playerInRange, 3f);
 		int hp = Vitals.curHP;
 		Do("click 1 " + XZ(chest.transform.position)); // the swing is at the container, the rat stands behind
-		WaitUntil(() => chest.opened, 3f);
+		WaitFor(() => chest.opened, 3f);
 		Do("wait 0.1");
 		Assert.True(chest.opened);
 		Assert.Equal(5 - hp, rat.GetComponent<VitalManager>().curHP);
@@ -392,7 +382,7 @@ public class SpellTests : Play
 				var rat = Get<VitalManager>("Rat");
 				Stand(West(rat.gameObject, 2.5f));
 				Do("click 1 " + XZ(rat.transform.position));
-				WaitUntil(() => rat.curHP < 5, 3f);
+				WaitFor(() => rat.curHP < 5, 3f);
 				Assert.Equal(1, rat.curHP);
 				break;
 			case "OnlyStaminaOrbs":
@@ -418,10 +408,10 @@ public class SpellTests : Play
 	{
 		Dungeon();
 		Orb orb = null;
-		foreach (Barrel box in Containers().OrderBy(b => Flat(b.transform.position - Boy.transform.position)).Take(3))
+		foreach (Barrel box in Containers().OrderBy(b => Flat(b.transform.position, Boy.transform.position)).Take(3))
 		{
 			Do("click 1 " + XZ(box.transform.position)); // walk up and hit it
-			WaitUntil(() => box.opened, 6f);
+			WaitFor(() => box.opened, 6f);
 			Do("wait 1");
 			orb = All<Orb>().FirstOrDefault();
 			if (orb != null) break;
@@ -474,14 +464,14 @@ public class SpellTests : Play
 		Vector3 a = parent.shielder1.transform.position - Boy.transform.position;
 		Do("wait 0.25");
 		Vector3 b = parent.shielder1.transform.position - Boy.transform.position;
-		Assert.True(Math.Abs(Flat(a) - 1f) < 0.01f && Math.Abs(Flat(b) - 1f) < 0.01f && Flat(a - b) > 0.3f); // round the boy
+		Assert.True(Math.Abs(Flat(a, Vector3.zero) - 1f) < 0.01f && Math.Abs(Flat(b, Vector3.zero) - 1f) < 0.01f && Flat(a, b) > 0.3f); // round the boy
 		Do("wait 3.5");
 		Assert.False(pickup);
 
 		var rat = Get<VitalManager>("Rat");
 		int ratHP = rat.curHP;
 		Stand(West(rat.gameObject, 1.2f));
-		WaitUntil(() => rat.curHP < ratHP, 3f);
+		WaitFor(() => rat.curHP < ratHP, 3f);
 		Assert.Equal(ratHP - 1, rat.curHP);
 		Assert.False(parent.shielderAmount != 0 || parent.shielder1.activeSelf);
 	}

@@ -97,78 +97,53 @@ public class WeaponSword : MonoBehaviour {
 		return false;
 	}
 
-	//the sword's damage
+	//the sword's damage against an enemy of that name (null: no enemy bonus)
 	//stamina (curSP, the player's HP) normally; the magic (curMP) with the DmgFromMp deal; the missing stamina
 	//(maxSP - curSP) with the DmgFromMissingSp deal; full stamina (maxSP) with a loaded Barbaric Blow;
 	//doubled with the DoubleDmg deal; then +1 against knights (CastleGuard) with Swordsman (Guardsx2),
 	//against rats (Rat) with Exterminator (Ratsx2), against ghosts (Ghost, Ghost2) with Vanquisher (Ghostsx2)
-	public static int CalculateDamage(int curSP, int maxSP, int curMP, bool doubleDmg, bool dmgFromMp, bool dmgFromMissingSp,
-		bool fullStamina, string targetName, bool guardsx2, bool ratsx2, bool ghostsx2)
+	public int DamageAgainst(string targetName)
 	{
-		int dmg = curSP;
+		int dmg = playerVitalScript.curHP;
 
-		if(dmgFromMp)
+		if(dealScript.hasDmgFromMp)
 		{
-			dmg = curMP;
+			dmg = playerVitalScript.curMP;
 		}
-		if(dmgFromMissingSp)
+		if(dealScript.hasDmgFromMissingSp)
 		{
-			dmg = maxSP - curSP;
+			dmg = playerVitalScript.maxHP - playerVitalScript.curHP;
 		}
-		if(fullStamina)
+		if(spellScript.bbLoaded)
 		{
-			dmg = maxSP;
+			dmg = playerVitalScript.maxHP;
 		}
 		if(dmg < 0)
 		{
 			dmg = 0;
 		}
-		if(doubleDmg)
+		if(dealScript.hasDoubleDmg)
 		{
 			dmg = dmg * 2;
 		}
 
 		if(targetName != null)
 		{
-			if(guardsx2 && targetName.StartsWith("CastleGuard"))
+			if(passiveScript.hasGuardsx2 && targetName.StartsWith("CastleGuard"))
 			{
 				dmg += 1;
 			}
-			if(ratsx2 && targetName == "Rat")
+			if(passiveScript.hasRatsx2 && targetName == "Rat")
 			{
 				dmg += 1;
 			}
-			if(ghostsx2 && (targetName == "Ghost" || targetName == "Ghost2"))
+			if(passiveScript.hasGhostsx2 && (targetName == "Ghost" || targetName == "Ghost2"))
 			{
 				dmg += 1;
 			}
 		}
 
 		return dmg;
-	}
-
-	//the damage of the next hit against an enemy of that name (null: no enemy bonus)
-	public int DamageAgainst(string targetName)
-	{
-		bool fromMp = dealScript.hasDmgFromMp;
-		bool fromMissingSp = dealScript.hasDmgFromMissingSp;
-
-		//both deals taken: the later one says where the damage comes from
-		if(fromMp && fromMissingSp)
-		{
-			if(dealScript.currentDealNames.LastIndexOf("DmgFromMp") > dealScript.currentDealNames.LastIndexOf("DmgFromMissingSp"))
-			{
-				fromMissingSp = false;
-			}
-			else
-			{
-				fromMp = false;
-			}
-		}
-
-		return CalculateDamage(playerVitalScript.curHP, playerVitalScript.maxHP, playerVitalScript.curMP,
-			dealScript.hasDoubleDmg, fromMp, fromMissingSp, spellScript.bbLoaded,
-			targetName, passiveScript.hasGuardsx2, passiveScript.hasRatsx2, passiveScript.hasGhostsx2);
 	}
 
 	//one swing: hits everything in the cone once
