@@ -1,5 +1,8 @@
 // Stand-in for Unity 4.6's UI (UnityEngine.UI and the Canvas/RectTransform it sits on): the components keep
 // their values and draw nothing.
+using System;
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
 	public class Canvas : Behaviour { }
@@ -29,8 +32,8 @@ namespace UnityEngine.UI
 		// As Unity's: a new value is handed to each listener that the scene wired to the slider.
 		public class SliderEvent
 		{
-			readonly System.Collections.Generic.List<System.Action<float>> listeners = new System.Collections.Generic.List<System.Action<float>>();
-			public void AddListener(System.Action<float> call) { listeners.Add(call); }
+			readonly List<Action<float>> listeners = new List<Action<float>>();
+			public void AddListener(Action<float> call) { listeners.Add(call); }
 			public void Invoke(float value) { foreach (var call in listeners) call(value); }
 		}
 		public SliderEvent onValueChanged = new SliderEvent();
