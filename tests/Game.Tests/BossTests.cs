@@ -27,8 +27,7 @@ public class BossTests : Play
 	/// <summary>Moves the Boy (to save the walk there) and has him stand.</summary>
 	void Put(float x, float z)
 	{
-		Commands.Find("Boy").transform.position = new Vector3(x, 0, z);
-		Get<PlayerPath>("Boy").target = new Vector3(x, 0, z);
+		Stand(new Vector3(x, 0, z));
 		World.Step();
 	}
 

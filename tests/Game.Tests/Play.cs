@@ -44,6 +44,13 @@ public abstract class Play : IDisposable
 	/// <summary>A point as the click and point commands take it.</summary>
 	protected static string XZ(Vector3 p) { return string.Format(CultureInfo.InvariantCulture, "{0} {1}", p.x, p.z); }
 
+	/// <summary>Staging: puts the boy on that spot, standing.</summary>
+	protected void Stand(Vector3 p)
+	{
+		string at = string.Format(CultureInfo.InvariantCulture, "{0},0,{1}", p.x, p.z);
+		Do("set Boy Transform position " + at, "set Boy PlayerPath target " + at);
+	}
+
 	protected static float Flat(Vector3 a, Vector3 b) { a.y = b.y = 0; return Vector3.Distance(a, b); }
 
 	protected static void NoErrors() { Assert.Empty(World.Errors.Select(e => e.ToString())); }

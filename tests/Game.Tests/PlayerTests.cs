@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -16,14 +15,11 @@ public class PlayerTests : Play
 		Do("seed " + seed, "call MainMenuCanvas MainMenu Play", "call MainMenuCanvas MainMenu " + level, "wait 7");
 	}
 
-	static string XYZ(Vector3 p) { return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}", p.x, p.y, p.z); }
-
 	/// <summary>Puts the player a little east of a target (staging only), then clicks the target with the movement button.</summary>
 	void ClickTarget(GameObject target, float gap = 3f)
 	{
-		Vector3 spot = target.transform.position + new Vector3(gap, 0f, 0f);
-		spot.y = 0f;
-		Do("set Boy Transform position " + XYZ(spot), "set Boy PlayerPath target " + XYZ(spot), "click 1 " + XZ(target.transform.position));
+		Stand(target.transform.position + new Vector3(gap, 0f, 0f));
+		Do("click 1 " + XZ(target.transform.position));
 	}
 
 	[Fact]
@@ -146,7 +142,7 @@ public class PlayerTests : Play
 
 		GameObject stumper = Commands.Find("Stumper");               // stand by an enemy until it hits
 		Vector3 spot = stumper.transform.position + new Vector3(1f, 0f, 0f);
-		Do("set Boy Transform position " + XYZ(spot), "set Boy PlayerPath target " + XYZ(spot));
+		Stand(spot);
 		Assert.True(WaitFor(() => Vitals.curHP < 4, 6f));
 		Assert.Equal(3, Vitals.curHP);
 		Assert.Equal("VitalCircle5_3", Get<UnityEngine.UI.Image>("Boy/Circle/HPRing").sprite.name);

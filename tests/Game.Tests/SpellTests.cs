@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -27,8 +26,6 @@ public class SpellTests : Play
 		foreach (string c in codes) Do("set cheatInput Text text " + c, "call xManager Cheats CheatCodes");
 	}
 
-	static string F(float f) { return f.ToString(CultureInfo.InvariantCulture); }
-	void Stand(Vector3 p) { Do("set Boy Transform position " + F(p.x) + ",0," + F(p.z), "set Boy PlayerPath target " + F(p.x) + ",0," + F(p.z)); }
 	void WalkTo(Vector3 p) { Do("click 1 " + XZ(p)); WaitFor(() => Flat(Boy.transform.position, p) < 0.2f, 8f); }
 	void StepOnto(Vector3 p) { Stand(p + new Vector3(-1.5f, 0, 0)); WalkTo(p); }
 	void Aim(Vector3 p) { Do("point " + XZ(p), "click 0 " + XZ(p)); } // the aimed spells: pointer, then the use-spell button
