@@ -122,7 +122,7 @@ public class RoomsToTheGrid : MonoBehaviour {
 					grid[xPos, zPos+2] = 19;
 					grid[xPos, zPos-2] = 20;		
 					if(i < roomNumber-3) {
-						grid[xPos+2, zPos] = 24-xPos/2; // connector door to the next room
+						grid[xPos+2, zPos] = 24-zPos/2; // connector door to the next room
 					}
 				}
 			}

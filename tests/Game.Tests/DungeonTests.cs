@@ -130,6 +130,18 @@ public class DungeonTests : Play
 		Assert.True(g == null && parent == null);
 	}
 
+	[Fact]
+	public void AnUnnoticedGhostsRareIdleIsItsWholeIdle()
+	{
+		Level(3);
+		GameObject g = EnemyNear("Ghost", 8, 42);
+		var idle = g.GetComponent<EnemyAnimations>();
+		var triggers = g.GetComponent<Animator>().triggers;
+		int had = triggers.Count;
+		Assert.True(WaitFor(() => triggers.Count > had && triggers.Last() == "idleRare1" || (had = triggers.Count) < 0, 40f));
+		Assert.True(WaitFor(() => !idle.idlePlaying, 8.5f));                   // its 8.3 s, not followed by a plain idle
+	}
+
 	[Theory]
 	[InlineData(2, "Castle", "Ghost2", 32f, 42f, "27 41", 30f, 41.5f, "28.5 41")]
 	public void TheCastleGhostIsHeldFiveSecondsByATribalTrap(int seed, string level, string name, float x, float z, string walk, float tx, float tz, string stand)

@@ -194,7 +194,7 @@ public class EnemyAnimations : MonoBehaviour
                 yield return new WaitForSeconds(4.167f);
             }
         }
-        if (number == 2)
+        else if (number == 2)
         {
             anim.SetTrigger("idleRare2");
 

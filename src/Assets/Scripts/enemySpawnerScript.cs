@@ -23,8 +23,8 @@ public class enemySpawnerScript : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        castleGuardPrefab = (GameObject)Resources.Load("/Characters/Prefabs/CastleGuard_PREFAB");
-        lurkerPrefab = (GameObject)Resources.Load("/Characters/Prefabs/Lurker_PREFAB");
+        castleGuardPrefab = (GameObject)Resources.Load("Characters/Prefabs/CastleGuard_PREFAB");
+        lurkerPrefab = (GameObject)Resources.Load("Characters/Prefabs/Lurker_PREFAB");
         rabbitPrefab = (GameObject)Resources.Load("Characters/Prefabs/RabbitThing_PREFAB", typeof(GameObject));
         boomer = (GameObject)Resources.Load("Characters/Prefabs/Bosses/Guardian_Boomer_PREFAB", typeof(GameObject));
     }

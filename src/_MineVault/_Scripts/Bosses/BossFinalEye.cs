@@ -80,6 +80,7 @@ public class BossFinalEye : MonoBehaviour {
 	void Update () {
 
 		if (GameObject.FindGameObjectWithTag ("Player") != null) {
+			player = GameObject.FindGameObjectWithTag ("Player");
 			distanceToPlayer = Vector3.Distance (transform.position, player.transform.position);
 			target = player.transform;
 		}
