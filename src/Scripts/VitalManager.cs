@@ -417,6 +417,7 @@ public class VitalManager : MonoBehaviour {
 			{
 				model.renderer.material = spellManagerScript.shadowMaterial;
 	        	mask.renderer.material = spellManagerScript.shadowMaterial;
+		        yield return new WaitForSeconds(0.3f);
 			}
 
 		}

@@ -157,6 +157,18 @@ public class PlayerTests : Play
 	}
 
 	[Fact]
+	public void AWindWalkerHitByATrapIsGuardedToo()
+	{
+		Level(3);
+		Do("set xManager Cheats cheatsOn true", "set xManager/cheatInput Text text ww", "call xManager Cheats CheatCodes",
+			"key Alpha1", "click 1 8 37.6");                                  // across the spikes at z 36.5, in the wind
+		Assert.True(WaitFor(() => Vitals.curHP < 2, 5f));
+		Assert.True(Get<SpellManager>("Boy").windWalking);
+		Do("wait 0.2");
+		Assert.True(Vitals.invincible);
+	}
+
+	[Fact]
 	public void P5_LosingAllStaminaFaintsSavesAndGoesBackToTheMenuReset()
 	{
 		Level(3);

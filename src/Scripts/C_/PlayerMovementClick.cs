@@ -133,15 +133,15 @@ public class PlayerMovementClick : MonoBehaviour {
 				}
 				else
 				{
+					if(!clickedOnBoss && !clickedOnBarrel)
+					{
+						attackTarget = null;
+					}
+					
+					clickedOnEnemy = false;
+					
 					foreach(GameObject enemy in enemies)
 					{
-						if(!clickedOnBoss && !clickedOnBarrel)
-						{
-							attackTarget = null;
-						}
-						
-						clickedOnEnemy = false;
-						
 						enemyScript = enemy.GetComponent<EnemyMain>();
 						
 						enemyScript.mouseOver = false;
@@ -183,15 +183,15 @@ public class PlayerMovementClick : MonoBehaviour {
 				}
 				else
 				{
+					if(!clickedOnEnemy && !clickedOnBoss)
+					{
+						attackTarget = null;
+					}
+					
+					clickedOnBarrel = false;
+					
 					foreach(GameObject containerMaybe in barrels)
 					{
-						if(!clickedOnEnemy && !clickedOnBoss)
-						{
-							attackTarget = null;
-						}
-						
-						clickedOnBarrel = false;
-						
 						barrelScript = containerMaybe.GetComponent<Barrel>();
 						
 						barrelScript.mouseOver = false;
@@ -348,7 +348,7 @@ public class PlayerMovementClick : MonoBehaviour {
 			{
 				distToTarget = Vector3.Distance(transform.position, attackTarget.transform.position);
 				
-				if(distToTarget <= stopAt && attackTarget == null)
+				if(distToTarget <= stopAt && attackTarget != null)
 				{
 					moveToDest = Vector3.zero;
 				}

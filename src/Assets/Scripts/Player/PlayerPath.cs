@@ -281,7 +281,7 @@ public class PlayerPath : MonoBehaviour {
 		return !WeaponSword.BossFainted(attackTarget);
 	}
 
-	private void ClearAttackTarget()
+	public void ClearAttackTarget()
 	{
 		if(attackTarget != null)
 		{

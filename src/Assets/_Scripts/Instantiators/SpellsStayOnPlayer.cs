@@ -12,7 +12,7 @@ public class SpellsStayOnPlayer : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (player != null) {
-			if(name != "CircleCanvas"){
+			if(name != "CircleCanvas" && name != "combatUpgradeEffect(Clone)" && name != "magicUpgradeEffect(Clone)" && name != "keyEffect(Clone)" && name != "ShielderParent1"){
 				Vector3 pos = player.transform.position;
 				pos.x = player.transform.position.x;
 				pos.y = 1f;

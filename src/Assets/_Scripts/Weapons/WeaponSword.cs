@@ -188,7 +188,10 @@ public class WeaponSword : MonoBehaviour {
 				{
 					dealScript.ShowDeal();
 				}
-				player.GetComponent<PlayerPath>().attackTarget = null;
+				if(player.GetComponent<PlayerPath>().attackTarget == obj)
+				{
+					player.GetComponent<PlayerPath>().ClearAttackTarget();
+				}
 			}
 			else if(obj.GetComponent<Shrine>() != null)
 			{
