@@ -148,7 +148,12 @@ public class Commands
 		if (t == typeof(bool)) return bool.Parse(s);
 		if (t == typeof(int)) return int.Parse(s, CultureInfo.InvariantCulture);
 		if (t == typeof(float)) return Number(s);
-		if (t.IsEnum) return Enum.Parse(t, s, true);
+		if (t.IsEnum)
+		{
+			object e;
+			if (!Enum.TryParse(t, s, true, out e)) throw new CommandError("no value named '" + s + "' in " + t.Name);
+			return e;
+		}
 		if (t == typeof(Vector3))
 		{
 			float[] v = s.Split(',').Select(Number).ToArray();

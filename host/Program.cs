@@ -9,7 +9,7 @@ static class Program
 	{
 		string data = args.Length > 1 && args[0] == "--data" ? args[1] : Path.Combine(AppContext.BaseDirectory, "Data");
 		Scene.Load(data);
-		Console.WriteLine("Main scene loaded; saves in " + Application.dataPath + ". Type 'help' for the commands.");
+		Console.WriteLine("Main scene loaded; saves in " + Application.persistentDataPath + ". Type 'help' for the commands.");
 		var commands = new Commands(Console.Out);
 		string line;
 		while (!Application.quitting && (line = Console.ReadLine()) != null)

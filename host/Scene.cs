@@ -9,12 +9,12 @@ using static Build;
 
 public static class Scene
 {
-	/// <summary>Empties the world and loads the main scene, running its first frames (the save is loaded); saves go to dataPath.</summary>
+	/// <summary>Empties the world and loads the main scene, running its first frames (the save is loaded); saves go to dataPath (Application.persistentDataPath).</summary>
 	public static void Load(string dataPath)
 	{
 		World.Clear();
 		Directory.CreateDirectory(dataPath);
-		Application.dataPath = dataPath;
+		Application.persistentDataPath = dataPath;
 		World.BeginLoad();
 		Prefabs.Register();
 		Objects();

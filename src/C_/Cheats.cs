@@ -107,7 +107,7 @@ public class Cheats : MonoBehaviour
         bossVitalScript = GameObject.FindGameObjectWithTag("Boss").GetComponent<VitalManager>();
       }
 
-      if (Input.GetKey(KeyCode.Alpha9))
+      if (Input.GetKey(KeyCode.Alpha9) && bossVitalScript != null)
       {
         bossVitalScript.curHP = 1;
       }

@@ -1,8 +1,10 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class SoundManager : MonoBehaviour {
 
 	public AudioSource[]    allAudioSources;
+	List<AudioSource>       pausedSources = new List<AudioSource>();
 
     public Canvas               optionsCanvas;        
     private OptionsMenu         optionsScript;
@@ -17,19 +19,23 @@ public class SoundManager : MonoBehaviour {
 
     public void PauseAllAudio() {
         allAudioSources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+        pausedSources.Clear();
         foreach (AudioSource audioS in allAudioSources) {
+            if (audioS.isPlaying) pausedSources.Add(audioS);
             audioS.Pause();
         }
     }
 
     public void PauseAllSounds() {
         allAudioSources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+        pausedSources.Clear();
         foreach (AudioSource audioS in allAudioSources) {
             if (audioS.gameObject.name != "xMusicManager" 
                 && audioS.gameObject.name != "MainMenuCanvas"
                 && audioS.gameObject.name != "PauseMenuCanvas"
                 && audioS.gameObject.name != "OptionsCanvas")
             {
+                if (audioS.isPlaying) pausedSources.Add(audioS);
                 audioS.Pause();        
             }
         }
@@ -50,7 +56,7 @@ public class SoundManager : MonoBehaviour {
     public void UnPauseAllAudio() {
         allAudioSources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
         foreach (AudioSource audioS in allAudioSources) {
-            if (audioS.gameObject.tag != "Orb" && audioS.gameObject.name != "xMusicManager") {
+            if (audioS.gameObject.tag != "Orb" && audioS.gameObject.name != "xMusicManager" && pausedSources.Contains(audioS)) {
                 audioS.Play();
             }
         }

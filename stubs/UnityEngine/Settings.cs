@@ -65,8 +65,8 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		/// <summary>A writable folder; the host (and each test) chooses it.</summary>
-		public static string dataPath = ".";
+		/// <summary>The writable folder for saves; the host (and each test) chooses it.</summary>
+		public static string persistentDataPath = ".";
 		public static bool quitting { get; private set; }
 		public static void Quit() { quitting = true; }
 		/// <summary>There is no browser: the address is printed for the one who runs the game.</summary>

@@ -139,6 +139,8 @@ public class LevelTests : Play
 		Do("wait 6");
 		AudioSource[] drips = Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>().Where(a => a.isPlaying && a.name.StartsWith("InsideRain")).ToArray();
 		Assert.NotEmpty(drips);
+		AudioSource[] quiet = Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>().Where(a => !a.isPlaying).ToArray();
+		Assert.NotEmpty(quiet);
 		Do("key Escape", "wait 1");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(pause.gamePaused && pause.continueButton.enabled && !pause.skipTutorialButton.enabled);
@@ -148,6 +150,7 @@ public class LevelTests : Play
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(pause.gamePaused);
 		Assert.All(drips, a => Assert.True(a.isPlaying));
+		Assert.All(quiet, a => Assert.False(a.isPlaying));              // what wasn't playing stays quiet
 		Do("key Escape", "call PauseMenuCanvas PauseMenu OptionsPress");
 		Assert.True(Get<Canvas>("OptionsCanvas").enabled && pause.inOptionsMenu);
 		Do("key Escape");

@@ -28,6 +28,16 @@ public class MenuTests : Play
 	}
 
 	[Fact]
+	public void AKeyNameThatDoesNotExistIsToldAndTheSessionGoesOn()
+	{
+		KeyCode roll = Get<Remapper>("BindCanvas").kcRoll;
+		Assert.Contains("no value named 'Nope'", Do("set BindCanvas Remapper kcRoll Nope"));
+		Assert.Equal(roll, Get<Remapper>("BindCanvas").kcRoll);
+		Do("set BindCanvas Remapper kcRoll H");
+		Assert.Equal(KeyCode.H, Get<Remapper>("BindCanvas").kcRoll);
+	}
+
+	[Fact]
 	public void QuitEndsTheRun()
 	{
 		Do("call MainMenuCanvas MainMenu QuitPress", "call MainMenuCanvas MainMenu QuitGame");

@@ -914,10 +914,10 @@ public class OptionsMenu : MonoBehaviour {
         if (windowed)
         {
             Screen.fullScreen = false;
-            fullscreenText.text = "Windowed";
+            fullscreenText.text = "Fullscreen";
         }else{
             Screen.fullScreen =true;
-            fullscreenText.text = "Fullscreen";            
+            fullscreenText.text = "Windowed";            
         }
         
         // SHADOWS!

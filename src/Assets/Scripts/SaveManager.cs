@@ -60,7 +60,7 @@ public class SaveManager : MonoBehaviour {
 	public void Save(){
 	
     BinaryFormatter bf = new BinaryFormatter();
-    FileStream file = File.Create (Application.dataPath + "/saveData.dat"); //you can call it anything you want
+    FileStream file = File.Create (Application.persistentDataPath + "/saveData.dat"); //you can call it anything you want
     SaveData data = new SaveData();
 	
 	//options
@@ -153,15 +153,15 @@ public class SaveManager : MonoBehaviour {
 
  public void Load(){
 	 
-	 if(!File.Exists (Application.dataPath + "/saveData.dat")){//first time
+	 if(!File.Exists (Application.persistentDataPath + "/saveData.dat")){//first time
          optionsScript.ChangeRotateSpeed(90);
 			Save();
 		}
 	 
     // if the file exists, read from it
-    if (File.Exists (Application.dataPath + "/saveData.dat")) {
+    if (File.Exists (Application.persistentDataPath + "/saveData.dat")) {
         BinaryFormatter bf = new BinaryFormatter ();
-        FileStream file = File.Open (Application.dataPath + "/saveData.dat", FileMode.Open);
+        FileStream file = File.Open (Application.persistentDataPath + "/saveData.dat", FileMode.Open);
         SaveData data = (SaveData)bf.Deserialize (file); // open and pass the file
         file.Close ();
 		
