@@ -8,16 +8,16 @@ public class RoomInstantiator : MonoBehaviour {
 		List<GameObject> roomsList = new List<GameObject> (rooms);
 		List<GameObject> normalTempSideRoomList = new List<GameObject> ();
 		List<GameObject> normalSideRoomsList = new List<GameObject> (normalSiderooms);
-		int o;
+		int rand;
 		for(int i = 0; i < roomNumber; i++){
-			o = Random.Range(0, roomsList.Count);
-			tempRoomList.Add(roomsList[o]);
-			roomsList.RemoveAt(o);
+			rand = Random.Range(0, roomsList.Count);
+			tempRoomList.Add(roomsList[rand]);
+			roomsList.RemoveAt(rand);
 		}
 		for(int i = 0; i < roomNumber*2; i++){
-			o = Random.Range(0, normalSideRoomsList.Count);
-			normalTempSideRoomList.Add(normalSideRoomsList[o]);
-			normalSideRoomsList.RemoveAt(o);
+			rand = Random.Range(0, normalSideRoomsList.Count);
+			normalTempSideRoomList.Add(normalSideRoomsList[rand]);
+			normalSideRoomsList.RemoveAt(rand);
 		}
 				
 		for(int i = 0; i < 2*roomNumber+1; i++){ // looping through the grid rows (parallel to z axis in 3d)
@@ -27,8 +27,8 @@ public class RoomInstantiator : MonoBehaviour {
 				// doors are doors
 				switch(grid[i,j]){ // 1 = room
 				case 1: 
-					o = Random.Range(0, 4);
-					Instantiate(tempRoomList[0], new Vector3(i*scale,0.0f,j*scale), Quaternion.Euler(0f,o*90f,0f));
+					rand = Random.Range(0, 4);
+					Instantiate(tempRoomList[0], new Vector3(i*scale,0.0f,j*scale), Quaternion.Euler(0f,rand*90f,0f));
 					tempRoomList.RemoveAt(0);
 					break;
 				case 2: 

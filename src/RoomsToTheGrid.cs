@@ -12,8 +12,8 @@ public class RoomsToTheGrid : MonoBehaviour {
 
 	//PUTTING THE ROOMS THEMSELVES ONTO THE GRID
 	public void PutRoomsToTheGrid(ref int[,] grid, int roomNumber) { // puts rooms onto the grid
-		int o = Random.Range (0, 2);
-		int xPos = 1; int zPos = o*2+2; // zPos either 2 or 4
+		int rand = Random.Range (0, 2);
+		int xPos = 1; int zPos = rand*2+2; // zPos either 2 or 4
 		RoomAndWalls(ref grid, xPos, zPos);
 		grid[xPos,zPos] = 39;
 		grid[xPos+2,zPos] = 24-zPos/2; // is responsible for creating a door to the next room (door position allready known, but sideroom cant be generated without it)
@@ -22,14 +22,14 @@ public class RoomsToTheGrid : MonoBehaviour {
 		int[] pos = new int[2];
 		
 		for(int i = 0; i < roomNumber-1; i++) { // the path will be winding through rooms by placing the rooms vertically (up or down judging by z axis)
-			o = Random.Range (0, 2);
+			rand = Random.Range (0, 2);
 			if(zPos == 2){
-				pos[0] = o == 0 ? xPos+2 : xPos; //posibilities are: either make a room vertically up or horizontally to the right, same with down and left
-				pos[1] = o == 0 ? 2 : 4;
+				pos[0] = rand == 0 ? xPos+2 : xPos; //posibilities are: either make a room vertically up or horizontally to the right, same with down and left
+				pos[1] = rand == 0 ? 2 : 4;
 			}
 			else if(zPos == 4){
-				pos[0] = o == 0 ? xPos+2 : xPos;
-				pos[1] = o == 0 ? 4 : 2;
+				pos[0] = rand == 0 ? xPos+2 : xPos;
+				pos[1] = rand == 0 ? 4 : 2;
 			}
 			if(pos[1] != zPos){ // making a room horizontally
 				xPos = pos[0];

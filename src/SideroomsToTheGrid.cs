@@ -11,7 +11,7 @@ public class SideroomsToTheGrid : MonoBehaviour {
 		// chance of becoming a doorway to a side room. If a room is a dead end 
 		//(corner, T or + tile, and not a boss or start room tile) then the probability of generating a side room is 100%
 		
-		int o; 
+		int rand; 
 		List<int> magicCombatDeal = new List<int>(); //	0 is magic, 1 is combat, 2 is deal
 		magicCombatDeal.Add (0);	
 		magicCombatDeal.Add (1);	
@@ -27,19 +27,19 @@ public class SideroomsToTheGrid : MonoBehaviour {
 			}
 		}
 		for(int i = 0; i < 3; i++){
-			o = Random.Range(0, listOfCorners.Count);
-			grid[listOfCorners[o][0], listOfCorners[o][1]] += 8; //adds 8 to those tiles, thus putting them into the 35-38 'domain'
-			listOfCorners.RemoveAt(o);
+			rand = Random.Range(0, listOfCorners.Count);
+			grid[listOfCorners[rand][0], listOfCorners[rand][1]] += 8; //adds 8 to those tiles, thus putting them into the 35-38 'domain'
+			listOfCorners.RemoveAt(rand);
 		}
 		
 		
 		GameObject[][] specialSideRooms = new GameObject[][]{magicSiderooms, combatSiderooms, dealSiderooms};
 		List<GameObject> specialSideroomsList = new List<GameObject> ();
 		for(int i = 0; i < 3; i++){ //3 because there are only 3 types of sideroom in the prototype
-			o = Random.Range(0, magicCombatDeal.Count);
-			GameObject[] temp = specialSideRooms[magicCombatDeal[o]];
-			specialSideroomsList.Add(temp[Random.Range(0, temp.Length)]);
-			magicCombatDeal.RemoveAt(o);
+			rand = Random.Range(0, magicCombatDeal.Count);
+			GameObject[] siderooms = specialSideRooms[magicCombatDeal[rand]];
+			specialSideroomsList.Add(siderooms[Random.Range(0, siderooms.Length)]);
+			magicCombatDeal.RemoveAt(rand);
 		}
 
 		
