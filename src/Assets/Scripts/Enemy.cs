@@ -251,8 +251,8 @@ public class Enemy : MonoBehaviour
             if (transform.position != patrolPoints[currentPoint].position)
             {
                 //Move towards point
-                Vector3 directionToPlayer = patrolPoints[currentPoint].position - transform.position;
-                float angle = Quaternion.LookRotation(directionToPlayer).eulerAngles.y;
+                Vector3 directionToPoint = patrolPoints[currentPoint].position - transform.position;
+                float angle = Quaternion.LookRotation(directionToPoint).eulerAngles.y;
                 Quaternion rotation = Quaternion.Euler(0, angle, 0);
                 transform.rotation = Quaternion.Slerp(transform.rotation, rotation, turnSpeed * Time.deltaTime);
 

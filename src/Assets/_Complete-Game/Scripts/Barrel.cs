@@ -60,7 +60,7 @@ public class Barrel : MonoBehaviour {
 	public int loreTitleIndex;
 	public int loreIndex;
 
-	int i;
+	int dropType;
 	
 	// Use this for initialization
 	void Start () 
@@ -279,12 +279,12 @@ public class Barrel : MonoBehaviour {
 
 			if(r == 0)
 			{
-				i = 0;
+				dropType = 0;
 			}
 
 			if(r == 1)
 			{
-				i = 2;
+				dropType = 2;
 			}
 		}
 		else if(dealScript.hasOnlyStaminaOrbs)
@@ -293,17 +293,17 @@ public class Barrel : MonoBehaviour {
 
 			if(r == 0)
 			{
-				i = 0;
+				dropType = 0;
 			}
 
 			if(r == 1)
 			{
-				i = 1;
+				dropType = 1;
 			}
 		}
 		else
 		{
-			i = Random.Range (0, 3);
+			dropType = Random.Range (0, 3);
 		}
 
 		if(name == "Chest")
@@ -313,7 +313,7 @@ public class Barrel : MonoBehaviour {
 
 		
 
-		switch(i)
+		switch(dropType)
 		{
 		case 0:
 			if(dropsShielder)

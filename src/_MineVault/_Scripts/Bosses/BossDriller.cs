@@ -333,9 +333,9 @@ public class BossDriller : MonoBehaviour {
 			narrationManagerScript.DrillerWinLines ();
 			
 			allDoors = GameObject.FindGameObjectsWithTag ("Door");
-			foreach (GameObject o in allDoors) {
-				if (o != null) {
-					doorScript = o.GetComponent<Door> ();
+			foreach (GameObject door in allDoors) {
+				if (door != null) {
+					doorScript = door.GetComponent<Door> ();
 					doorScript.UnlockThis ();
 				}
 			}
@@ -377,9 +377,9 @@ public class BossDriller : MonoBehaviour {
 			narrationManagerScript.DrillerWinLines ();
 			
 			allDoors = GameObject.FindGameObjectsWithTag ("Door");
-			foreach (GameObject o in allDoors) {
-				if (o != null) {
-					doorScript = o.GetComponent<Door> ();
+			foreach (GameObject door in allDoors) {
+				if (door != null) {
+					doorScript = door.GetComponent<Door> ();
 					doorScript.UnlockThis ();
 				}
 			}
@@ -422,9 +422,9 @@ public class BossDriller : MonoBehaviour {
 			narrationManagerScript.DrillerWinLines ();
 			
 			allDoors = GameObject.FindGameObjectsWithTag ("Door");
-			foreach (GameObject o in allDoors) {
-				if (o != null) {
-					doorScript = o.GetComponent<Door> ();
+			foreach (GameObject door in allDoors) {
+				if (door != null) {
+					doorScript = door.GetComponent<Door> ();
 					doorScript.UnlockThis ();
 				}
 			}
@@ -466,9 +466,9 @@ public class BossDriller : MonoBehaviour {
 			narrationManagerScript.DrillerWinLines ();
 			
 			allDoors = GameObject.FindGameObjectsWithTag ("Door");
-			foreach (GameObject o in allDoors) {
-				if (o != null) {
-					doorScript = o.GetComponent<Door> ();
+			foreach (GameObject door in allDoors) {
+				if (door != null) {
+					doorScript = door.GetComponent<Door> ();
 					doorScript.UnlockThis ();
 				}
 			}

@@ -99,10 +99,10 @@ public class BossFinalEye : MonoBehaviour {
 			Vector3 dir = target.position - transform.position;
 
 			float angle = Quaternion.LookRotation(dir).eulerAngles.y;
-			Quaternion target1 = Quaternion.Euler(0f, angle, 0f);
+			Quaternion targetRotation = Quaternion.Euler(0f, angle, 0f);
 
 			if (!rayHittingBoss) {
-				transform.rotation = Quaternion.Slerp (transform.rotation, target1, 5 * Time.deltaTime);
+				transform.rotation = Quaternion.Slerp (transform.rotation, targetRotation, 5 * Time.deltaTime);
 			}
 		}
 	}
