@@ -127,8 +127,7 @@ public class EnemyMain : MonoBehaviour
         if (this.name != "Ghost")
         {
             //New waypoint drop object
-            GameObject newWaypointFinder = (GameObject)Instantiate(waypointFinderSphere, transform.position, Quaternion.identity);
-            myWaypointFinderSphere = newWaypointFinder;
+            myWaypointFinderSphere = (GameObject)Instantiate(waypointFinderSphere, transform.position, Quaternion.identity);
             finderScript = myWaypointFinderSphere.GetComponent<WaypointFinderScript>();
 
             StartCoroutine("AddWaypoints");

@@ -75,7 +75,7 @@ public class TribalTrap : MonoBehaviour {
 	IEnumerator TrapAudio(){
 		if (!addedTrapSource) {
 			addedTrapSource = true;
-			AudioSource newTrapSource = gameObject.AddComponent<AudioSource>() as AudioSource;
+			AudioSource newTrapSource = gameObject.AddComponent<AudioSource>();
 			newTrapSource.clip = trapSound;
 			soundManagerScript.ChangeVolume();
 			newTrapSource.Play();

@@ -128,8 +128,7 @@ public class EnemyMelee : MonoBehaviour
 		{
 			yield return new WaitForSeconds(.9f);
 			GetComponent<SwordAudio>().StartCoroutine("SwordSwingAudio");
-			GameObject newSandEffect = (GameObject)Instantiate(lurkerAttackEffect, transform.position, transform.rotation);
-			sandEffect = newSandEffect;
+			sandEffect = (GameObject)Instantiate(lurkerAttackEffect, transform.position, transform.rotation);
 			yield return new WaitForSeconds(.1f);
 		}
 
@@ -138,8 +137,7 @@ public class EnemyMelee : MonoBehaviour
 		{
 			yield return new WaitForSeconds(1f);
 			GetComponent<SwordAudio>().StartCoroutine("SwordSwingAudio");
-			GameObject newCrackEffect = (GameObject)Instantiate(kingAttackEffect, transform.position, transform.rotation);
-			crackEffect = newCrackEffect;
+			crackEffect = (GameObject)Instantiate(kingAttackEffect, transform.position, transform.rotation);
 			yield return new WaitForSeconds(.25f);
 		}
 
