@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The five boss fights (jobs B1-B6). Seed 3 lays every level out alike: the boss room at (40,40), its boss
+/// <summary>The five boss fights. Seed 3 lays every level out alike: the boss room at (40,40), its boss
 /// at (41,40), the way in at x 35.5, the lock trigger at x 37.5 and the stairs at (44,43.5).</summary>
 public class BossTests : Play
 {
@@ -86,7 +86,7 @@ public class BossTests : Play
 	}
 
 	[Fact]
-	public void B1_TheSpinnerSpinsAndWhirlsStaggersAndItsDefeatOpensTheWayOut()
+	public void TheSpinnerSpinsAndWhirlsStaggersAndItsDefeatOpensTheWayOut()
 	{
 		Level("Dungeon");
 		Do("set Boy VitalManager invincible true");
@@ -104,7 +104,7 @@ public class BossTests : Play
 	}
 
 	[Fact]
-	public void B2_TheBoomerBoomsInRhythmGrowsAtHalfHealthAndEndsWithAFinalBoom()
+	public void TheBoomerBoomsInRhythmGrowsAtHalfHealthAndEndsWithAFinalBoom()
 	{
 		Level("Castle");
 		Do("set Boy VitalManager invincible true");
@@ -127,7 +127,7 @@ public class BossTests : Play
 	}
 
 	[Fact]
-	public void B3_TheGasserShootsGasBombsDropsBombsOnItsEightSpotsAndLowersTheBars()
+	public void TheGasserShootsGasBombsDropsBombsOnItsEightSpotsAndLowersTheBars()
 	{
 		Level("Woods");
 		Do("set Boy VitalManager invincible true");
@@ -153,7 +153,7 @@ public class BossTests : Play
 	}
 
 	[Fact]
-	public void B4_TheTwinDrillersRunTheirWaypointsHurtOnContactButNotStaggeredAndDropOneKeyWhenBothAreDown()
+	public void TheTwinDrillersRunTheirWaypointsHurtOnContactButNotStaggeredAndDropOneKeyWhenBothAreDown()
 	{
 		Level("Mines");
 		BossDriller a = Get<BossDriller>("Guardian_Driller"), b = Get<BossDriller>("Guardian_DrillerB");
@@ -195,7 +195,7 @@ public class BossTests : Play
 	}
 
 	[Fact]
-	public void B5_TheFinalHatSpiralsBombsDropsBombsSendsItsEyeAndItsDefeatLowersTheBarsAndStopsTheMusic()
+	public void TheFinalHatSpiralsBombsDropsBombsSendsItsEyeAndItsDefeatLowersTheBarsAndStopsTheMusic()
 	{
 		Level("Snow");
 		Do("set Boy VitalManager invincible true");
@@ -235,7 +235,7 @@ public class BossTests : Play
 	}
 
 	[Fact]
-	public void B6_EachLevelSpawnsItsBossAndTheLockTriggerRaisesTheBarsWithASoundOrLocksTheDoors()
+	public void EachLevelSpawnsItsBossAndTheLockTriggerRaisesTheBarsWithASoundOrLocksTheDoors()
 	{
 		foreach (var l in new[] { ("Dungeon", "Guardian_Spinner1", false), ("Castle", "Guardian_Boomer", false), ("Woods", "Guardian_Gasser1", true),
 			("Mines", "Guardian_Driller,Guardian_DrillerB", true), ("Snow", "Guardian_Final_Hat", true) })

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Enemies and the dungeon (jobs E1-E11): patrol, notice, chase and hit; faint and wake; ghosts; area attacks;
+/// <summary>Enemies and the dungeon: patrol, notice, chase and hit; faint and wake; ghosts; area attacks;
 /// hazards; containers; the shrine; doors and locks; the plate puzzle; secrets and the cell bars; the room spawners.</summary>
 public class DungeonTests : Play
 {
@@ -17,7 +17,7 @@ public class DungeonTests : Play
 	void ClickOn(string obj) { Do("click 1 " + XZ(Commands.Find(obj).transform.position)); }
 
 	[Fact]
-	public void E1_ARatPatrolsItsWaypointsNoticesTheBoyChasesAndTakesOnePerSwingTwoWithDoubleDamage()
+	public void ARatPatrolsItsWaypointsNoticesTheBoyChasesAndTakesOnePerSwingTwoWithDoubleDamage()
 	{
 		Level(1);
 		var rat = Get<EnemyMain>("Rat");
@@ -66,7 +66,7 @@ public class DungeonTests : Play
 	}
 
 	[Fact]
-	public void E2_AFaintedRatCountsSleepsAndWakesWithFullHp()
+	public void AFaintedRatCountsSleepsAndWakesWithFullHp()
 	{
 		Level(1);
 		var rat = Get<EnemyMain>("Rat");
@@ -109,7 +109,7 @@ public class DungeonTests : Play
 	}
 
 	[Fact]
-	public void E3_AGhostChargesHurtsOnceByTouchAndIsGoneForGoodFiveSecondsAfterFainting()
+	public void AGhostChargesHurtsOnceByTouchAndIsGoneForGoodFiveSecondsAfterFainting()
 	{
 		Level(3);
 		GameObject g = EnemyNear("Ghost", 8, 42);
@@ -162,7 +162,7 @@ public class DungeonTests : Play
 
 	[Theory]
 	[InlineData("Castle", "CastleKing", "KingAttack_Effect(Clone)")]
-	public void E4_TheAreaAttackOfKingAndLurkerHurtsAPlayerWhoIsNotSneaking(string level, string name, string effect)
+	public void TheAreaAttackOfKingAndLurkerHurtsAPlayerWhoIsNotSneaking(string level, string name, string effect)
 	{
 		Level(1, level);
 		Transform enemy = Commands.Find(name).transform;
@@ -191,7 +191,7 @@ public class DungeonTests : Play
 	}
 
 	[Fact]
-	public void E5_WallSpikesHurtOncePerPassAndADeathOnThemCountsForTraps()
+	public void WallSpikesHurtOncePerPassAndADeathOnThemCountsForTraps()
 	{
 		Level(3);
 		Do("click 1 8 37.6", "wait 5");                                   // across the spikes at z 36.5
@@ -220,7 +220,7 @@ public class DungeonTests : Play
 	}
 
 	[Fact]
-	public void E6_AttackedContainersOpenCountAndDropAnOrbOrShielderAMegaOrbFromAChest()
+	public void AttackedContainersOpenCountAndDropAnOrbOrShielderAMegaOrbFromAChest()
 	{
 		Level(9);
 		var barrel = Get<Barrel>("BarrelA(Clone)");
@@ -242,7 +242,7 @@ public class DungeonTests : Play
 	}
 
 	[Fact]
-	public void E7_AnAttackedShrineRefillsStaminaAndMagicOnce()
+	public void AnAttackedShrineRefillsStaminaAndMagicOnce()
 	{
 		Level(8);
 		var shrine = Get<Shrine>("ShrineParent");
@@ -262,7 +262,7 @@ public class DungeonTests : Play
 	static bool Opened(Door d) { return d.GetComponent<Animator>().GetBool("opened"); }
 
 	[Fact]
-	public void E8_DoorsOpenOnApproachTheBossRoomLocksTheBoyInAndTheBossDeathUnlocksAndDropsTheKey()
+	public void DoorsOpenOnApproachTheBossRoomLocksTheBoyInAndTheBossDeathUnlocksAndDropsTheKey()
 	{
 		Level(1);
 		Door first = DoorAt(14.5f, 20), bossDoor = Get<Door>("BossRoomDoor");
@@ -286,7 +286,7 @@ public class DungeonTests : Play
 	}
 
 	[Fact]
-	public void E9_ACubeAndTheBoyLightingBothPlatesUnlockEveryDoorAndPPutsTheCubesBack()
+	public void ACubeAndTheBoyLightingBothPlatesUnlockEveryDoorAndPPutsTheCubesBack()
 	{
 		Level(8);
 		foreach (Door d in Doors) d.LockThis();                            // staging: locked in
@@ -312,7 +312,7 @@ public class DungeonTests : Play
 	}
 
 	[Fact]
-	public void E10_TouchingTheSecretWallShowsTheHiddenRoomAndCountsItsLetterOnce()
+	public void TouchingTheSecretWallShowsTheHiddenRoomAndCountsItsLetterOnce()
 	{
 		Level(8);
 		var secret = Get<SecretRoom>("SecretWall");
@@ -350,7 +350,7 @@ public class DungeonTests : Play
 	}
 
 	[Fact]
-	public void E11_TheRoomSpawnersFillAGeneratedLevelAndALevelResetClearsEvenTheWeapons()
+	public void TheRoomSpawnersFillAGeneratedLevelAndALevelResetClearsEvenTheWeapons()
 	{
 		Level(1);
 		Func<string, string[]> names = tag => GameObject.FindGameObjectsWithTag(tag).Select(g => g.name).ToArray();
