@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Levels from the host: level select, generation, stairs, pause menu, narration, music, banners and
-/// screen helpers, cheats (jobs M3-M6, M11-M14).</summary>
+/// screen helpers, cheats.</summary>
 public class LevelTests : Play
 {
 	void Start(string level) { Do("call MainMenuCanvas MainMenu Play", "call MainMenuCanvas MainMenu Play" + level); }
