@@ -33,32 +33,32 @@ public class Commands
 	public bool Run(string line)
 	{
 		// a name with spaces ("Main Camera") goes in double quotes
-		string[] a = Regex.Matches(line.Trim(), "\"[^\"]*\"|\\S+").Cast<Match>().Select(m => m.Value.Trim('"')).ToArray();
-		if (a.Length == 0 || a[0].StartsWith("#")) return true;
+		string[] words = Regex.Matches(line.Trim(), "\"[^\"]*\"|\\S+").Cast<Match>().Select(m => m.Value.Trim('"')).ToArray();
+		if (words.Length == 0 || words[0].StartsWith("#")) return true;
 		try
 		{
-			switch (a[0].ToLowerInvariant())
+			switch (words[0].ToLowerInvariant())
 			{
 				case "help": output.WriteLine(Help); break;
 				case "quit": case "exit": return false;
-				case "wait": World.Run(Number(a[1])); break;
-				case "seed": UnityEngine.Random.InitState(int.Parse(a[1])); break;
-				case "key": Press(Key(a[1])); break;
-				case "hold": Input.SetKey(Key(a[1]), true); World.Step(); break;
-				case "release": Input.SetKey(Key(a[1]), false); World.Step(); break;
-				case "point": Point(Number(a[1]), Number(a[2])); World.Step(); break;
-				case "click": Point(Number(a[2]), Number(a[3])); Press(KeyCode.Mouse0 + int.Parse(a[1])); break;
-				case "call": Call(a); break;
-				case "set": Set(a); break;
-				case "show": Show(a[1], a.Length > 2 ? a[2] : null); break;
+				case "wait": World.Run(Number(words[1])); break;
+				case "seed": UnityEngine.Random.InitState(int.Parse(words[1])); break;
+				case "key": Press(Key(words[1])); break;
+				case "hold": Input.SetKey(Key(words[1]), true); World.Step(); break;
+				case "release": Input.SetKey(Key(words[1]), false); World.Step(); break;
+				case "point": Point(Number(words[1]), Number(words[2])); World.Step(); break;
+				case "click": Point(Number(words[2]), Number(words[3])); Press(KeyCode.Mouse0 + int.Parse(words[1])); break;
+				case "call": Call(words); break;
+				case "set": Set(words); break;
+				case "show": Show(words[1], words.Length > 2 ? words[2] : null); break;
 				case "tag":
-					foreach (GameObject g in GameObject.FindGameObjectsWithTag(a[1])) output.WriteLine(g.name + " at " + g.transform.position);
+					foreach (GameObject g in GameObject.FindGameObjectsWithTag(words[1])) output.WriteLine(g.name + " at " + g.transform.position);
 					break;
-				default: output.WriteLine("unknown command '" + a[0] + "' (type help)"); break;
+				default: output.WriteLine("unknown command '" + words[0] + "' (type help)"); break;
 			}
 		}
 		catch (CommandError e) { output.WriteLine(e.Message); }
-		catch (IndexOutOfRangeException) { output.WriteLine("missing arguments for '" + a[0] + "' (type help)"); }
+		catch (IndexOutOfRangeException) { output.WriteLine("missing arguments for '" + words[0] + "' (type help)"); }
 		catch (FormatException e) { output.WriteLine("bad value: " + e.Message); }
 		return !Application.quitting;
 	}
@@ -109,14 +109,14 @@ public class Commands
 		return c;
 	}
 
-	void Call(string[] a)
+	void Call(string[] words)
 	{
-		Component c = Comp(a[1], a[2]);
-		int n = a.Length - 4;
+		Component c = Comp(words[1], words[2]);
+		int n = words.Length - 4;
 		MethodInfo m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-			.FirstOrDefault(x => x.Name == a[3] && x.GetParameters().Length == n);
-		if (m == null) throw new CommandError(a[2] + " has no public method " + a[3] + " taking " + n + " arguments");
-		object[] args = m.GetParameters().Select((p, i) => Parse(a[4 + i], p.ParameterType)).ToArray();
+			.FirstOrDefault(x => x.Name == words[3] && x.GetParameters().Length == n);
+		if (m == null) throw new CommandError(words[2] + " has no public method " + words[3] + " taking " + n + " arguments");
+		object[] args = m.GetParameters().Select((p, i) => Parse(words[4 + i], p.ParameterType)).ToArray();
 		try
 		{
 			object r = m.Invoke(c, args);
@@ -130,15 +130,15 @@ public class Commands
 		World.Step();
 	}
 
-	void Set(string[] a)
+	void Set(string[] words)
 	{
-		Component c = Comp(a[1], a[2]);
-		string value = string.Join(" ", a.Skip(4));
-		FieldInfo f = c.GetType().GetField(a[3], BindingFlags.Instance | BindingFlags.Public);
-		PropertyInfo p = c.GetType().GetProperty(a[3], BindingFlags.Instance | BindingFlags.Public);
+		Component c = Comp(words[1], words[2]);
+		string value = string.Join(" ", words.Skip(4));
+		FieldInfo f = c.GetType().GetField(words[3], BindingFlags.Instance | BindingFlags.Public);
+		PropertyInfo p = c.GetType().GetProperty(words[3], BindingFlags.Instance | BindingFlags.Public);
 		if (f != null) f.SetValue(c, Parse(value, f.FieldType));
 		else if (p != null && p.CanWrite) p.SetValue(c, Parse(value, p.PropertyType));
-		else throw new CommandError(a[2] + " has no public field " + a[3]);
+		else throw new CommandError(words[2] + " has no public field " + words[3]);
 		World.Step();
 	}
 
