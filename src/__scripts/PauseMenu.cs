@@ -211,8 +211,7 @@ public class PauseMenu : MonoBehaviour {
 		levelSetupScript.menuLight.enabled = true;
 		levelSetupScript.mainLight.enabled = false;
 		levelNameTextScript.Reset();
-		Color colour = new Color(255.0f, 255.0f, 255.0f, 0f);
-		levelNameTextScript.thisText.color = colour;
+		levelNameTextScript.thisText.color = new Color(255.0f, 255.0f, 255.0f, 0f);
 		
 		narrationManagerScript.Clear();
 		levelSetupScript.SetupTutorial();
