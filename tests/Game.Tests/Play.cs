@@ -37,7 +37,7 @@ public abstract class Play : IDisposable
 	/// <summary>Steps frame by frame until done, for at most that many game seconds.</summary>
 	protected static bool WaitFor(Func<bool> done, float seconds)
 	{
-		for (int i = 0; i < seconds * 30 && !done(); i++) World.Step();
+		for (int i = 0; i < seconds * World.FrameRate && !done(); i++) World.Step();
 		return done();
 	}
 
