@@ -222,7 +222,7 @@ public class SpellManager : MonoBehaviour {
             if (hasTribalTrap && playerVitalScript.curMP > 0 && !spellsOnCooldown) {
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
                 RaycastHit hit;
-                if (Physics.Raycast(ray, out hit, 100f, (int)movementMask)) {
+                if (Physics.Raycast(ray, out hit, 100f, movementMask)) {
                     spellTarget = spellTargetObject.transform.position;
                 }
                 if (currentSpellNames.Count > 0 && currentSpellNames[0] == "TribalTrap") {
@@ -277,7 +277,7 @@ public class SpellManager : MonoBehaviour {
             if (hasSoulShock && playerVitalScript.curMP > 0 && !spellsOnCooldown) {
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
                 RaycastHit hit;
-                if (Physics.Raycast(ray, out hit, 100f, (int)movementMask)) {
+                if (Physics.Raycast(ray, out hit, 100f, movementMask)) {
                     spellTargetSS = spellTargetObject.transform.position;
                 }
 
@@ -430,7 +430,7 @@ public class SpellManager : MonoBehaviour {
 
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
                 RaycastHit hit;
-                if (Physics.Raycast(ray, out hit, 100f, (int)movementMask)) {
+                if (Physics.Raycast(ray, out hit, 100f, movementMask)) {
                     Vector3 temp = transform.position;
                     temp.x = hit.point.x;
                     temp.y = 0.005f;

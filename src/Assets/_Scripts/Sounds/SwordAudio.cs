@@ -62,7 +62,7 @@ public class SwordAudio : MonoBehaviour {
 	public IEnumerator SwordHitAudio(){
 		if (!addedSwordHitSource) {
 			addedSwordHitSource = true;
-			AudioSource newswordHitSource = gameObject.AddComponent<AudioSource>() as AudioSource;
+			AudioSource newswordHitSource = gameObject.AddComponent<AudioSource>();
 			newswordHitSource.clip = swordHitSound;
 			newswordHitSource.pitch = UnityEngine.Random.Range(0.8f, 0.9f);
 			soundManagerScript.ChangeVolume();
@@ -78,7 +78,7 @@ public class SwordAudio : MonoBehaviour {
 	public IEnumerator MetalHitAudio(){
 		if (!addedMetalSource) {
 			addedMetalSource = true;
-			AudioSource newMetalSource = gameObject.AddComponent<AudioSource>() as AudioSource;
+			AudioSource newMetalSource = gameObject.AddComponent<AudioSource>();
 			int metalHitRand = UnityEngine.Random.Range(0, metalHits.Count);
 			newMetalSource.clip = metalHits[metalHitRand];
 			newMetalSource.pitch = UnityEngine.Random.Range(0.9f, 1.2f);
@@ -95,7 +95,7 @@ public class SwordAudio : MonoBehaviour {
 	public IEnumerator SoftHitAudio(){
 		if (!addedSoftHitSource) {
 			addedSoftHitSource = true;
-			AudioSource newSoftHitSource = gameObject.AddComponent<AudioSource>() as AudioSource;
+			AudioSource newSoftHitSource = gameObject.AddComponent<AudioSource>();
 			newSoftHitSource.clip = softHitSound;
 			newSoftHitSource.pitch = UnityEngine.Random.Range(0.9f, 0.95f);
 			soundManagerScript.ChangeVolume();
@@ -111,7 +111,7 @@ public class SwordAudio : MonoBehaviour {
 	public IEnumerator BBHitAudio(){
 		if (!addedBBhitSource) {
 			addedBBhitSource = true;
-			AudioSource newBBhitSource = gameObject.AddComponent<AudioSource>() as AudioSource;
+			AudioSource newBBhitSource = gameObject.AddComponent<AudioSource>();
 			newBBhitSource.clip = bbHitSound;
 			newBBhitSource.pitch = UnityEngine.Random.Range(0.9f, 0.95f);
 			soundManagerScript.ChangeVolume();
@@ -127,7 +127,7 @@ public class SwordAudio : MonoBehaviour {
 	public IEnumerator BossHitAudio(){
 		if (!addedBossHitSource) {
 			addedBossHitSource = true;
-			AudioSource newBossSource = gameObject.AddComponent<AudioSource>() as AudioSource;
+			AudioSource newBossSource = gameObject.AddComponent<AudioSource>();
 			int bossHitRand = UnityEngine.Random.Range(0, bossHits.Count);
 			newBossSource.clip = bossHits[bossHitRand];
 			newBossSource.pitch = UnityEngine.Random.Range(0.85f, 1.15f);
