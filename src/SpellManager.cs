@@ -803,8 +803,7 @@ public class SpellManager : MonoBehaviour {
     public void BarbaricBlow() {
         if (!bbLoaded) {
             bbLoaded = true;
-            GameObject BBE = Instantiate(barbaricBlowEffect, transform.position, Quaternion.identity) as GameObject;
-            BBEffect = BBE;
+            BBEffect = Instantiate(barbaricBlowEffect, transform.position, Quaternion.identity) as GameObject;
             playerVitalScript.curMP--;
             playerVitalCircleScript.UpdateVitalCircle();
             StartCoroutine("BBAudio");
@@ -831,8 +830,7 @@ public class SpellManager : MonoBehaviour {
         temp.x = transform.position.x;
         temp.y = 1;
         temp.z = transform.position.z;
-        GameObject AAE1 = Instantiate(aaEffect1, temp, Quaternion.identity) as GameObject;
-        currentAAEffect = AAE1;
+        currentAAEffect = Instantiate(aaEffect1, temp, Quaternion.identity) as GameObject;
         playerVitalScript.curMP--;
         playerVitalUIScript.UpdateVitals();
         playerVitalUIScript.StartCoroutine("UpdateVitals2");
@@ -887,8 +885,7 @@ public class SpellManager : MonoBehaviour {
         temp.x = transform.position.x;
         temp.y = 0;
         temp.z = transform.position.z;
-        GameObject ROR = Instantiate(rorEffect, temp, Quaternion.identity) as GameObject;
-        currentRoREffect = ROR;
+        currentRoREffect = Instantiate(rorEffect, temp, Quaternion.identity) as GameObject;
         playerVitalScript.curMP--;
         playerVitalUIScript.UpdateVitals();
         playerVitalUIScript.StartCoroutine("UpdateVitals2");
