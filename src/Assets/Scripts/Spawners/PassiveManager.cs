@@ -61,16 +61,16 @@ public class PassiveManager : MonoBehaviour {
 		
 		if(hasDetectTraps)
 		{
-			foreach (GameObject tempScript in allDetection)
+			foreach (GameObject detection in allDetection)
 			{
-				tempScript.GetComponent<ParticleSystem>().enableEmission = true;
+				detection.GetComponent<ParticleSystem>().enableEmission = true;
 			}
 		}
 		else
 		{
-			foreach (GameObject tempScript in allDetection)
+			foreach (GameObject detection in allDetection)
 			{
-				tempScript.GetComponent<ParticleSystem>().enableEmission = false;
+				detection.GetComponent<ParticleSystem>().enableEmission = false;
 			}
 		}
 		
@@ -78,16 +78,16 @@ public class PassiveManager : MonoBehaviour {
 		
 		if(hasDetectSecrets)
 		{
-			foreach (GameObject tempScript in allSDetection)
+			foreach (GameObject detection in allSDetection)
 			{
-				tempScript.GetComponent<ParticleSystem>().enableEmission = true;
+				detection.GetComponent<ParticleSystem>().enableEmission = true;
 			}
 		}
 		else
 		{
-			foreach (GameObject tempScript in allSDetection)
+			foreach (GameObject detection in allSDetection)
 			{
-				tempScript.GetComponent<ParticleSystem>().enableEmission = false;
+				detection.GetComponent<ParticleSystem>().enableEmission = false;
 			}
 		}
 		
@@ -495,9 +495,9 @@ public class PassiveManager : MonoBehaviour {
 	
 		currentPassivesIconList.Clear();
 		allPassiveIcons = GameObject.FindGameObjectsWithTag("SpellIcon");
-		foreach (GameObject tempIcons in allPassiveIcons) 
+		foreach (GameObject icon in allPassiveIcons) 
 		{
-			Destroy(tempIcons);
+			Destroy(icon);
 		}
 		
 		detectTrapsIconAdded = false;
