@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The player (jobs P1-P6): click to move, roll/sneak/stop, attack, vitals and HUD, death, footprints;
+/// <summary>The player: click to move, roll/sneak/stop, attack, vitals and HUD, death, footprints;
 /// and the sword's damage rules.</summary>
 public class PlayerTests : Play
 {
@@ -23,7 +23,7 @@ public class PlayerTests : Play
 	}
 
 	[Fact]
-	public void P1_ClickOnTheGroundWalksThereRunningWithAFlagAndTheCameraFollows()
+	public void ClickOnTheGroundWalksThereRunningWithAFlagAndTheCameraFollows()
 	{
 		Level(3);
 		Vector3 start = Boy.transform.position;
@@ -48,7 +48,7 @@ public class PlayerTests : Play
 	}
 
 	[Fact]
-	public void P2_RollSneakAndStop()
+	public void RollSneakAndStop()
 	{
 		Level(3);
 		Do("click 1 " + XZ(Boy.transform.position + new Vector3(20f, 0f, 0f)), "key G", "wait 0.2");
@@ -80,7 +80,7 @@ public class PlayerTests : Play
 	}
 
 	[Fact]
-	public void P3_ClickingAnEnemyOrAContainerWalksUpAndHitsIt()
+	public void ClickingAnEnemyOrAContainerWalksUpAndHitsIt()
 	{
 		Level(3);
 		GameObject box = GameObject.FindGameObjectsWithTag("Container").First(c => c.name.StartsWith("Box") || c.name.StartsWith("Barrel"));
@@ -129,7 +129,7 @@ public class PlayerTests : Play
 	}
 
 	[Fact]
-	public void P4_VitalsAreClampedAndShownAndAHitFlashesAndGuards()
+	public void VitalsAreClampedAndShownAndAHitFlashesAndGuards()
 	{
 		Level(3);
 		Assert.Equal("VitalCircle3_2", Get<UnityEngine.UI.Image>("Boy/Circle/HPRing").sprite.name);
@@ -169,7 +169,7 @@ public class PlayerTests : Play
 	}
 
 	[Fact]
-	public void P5_LosingAllStaminaFaintsSavesAndGoesBackToTheMenuReset()
+	public void LosingAllStaminaFaintsSavesAndGoesBackToTheMenuReset()
 	{
 		Level(3);
 		string save = System.IO.Path.Combine(data, "saveData.dat");
@@ -195,7 +195,7 @@ public class PlayerTests : Play
 	}
 
 	[Fact]
-	public void P6_WalkingLeavesFootprintsOutsideDungeonAndCastleOnly()
+	public void WalkingLeavesFootprintsOutsideDungeonAndCastleOnly()
 	{
 		foreach (var (level, prints) in new[] { ("PlayTutorial", true), ("PlayDungeon", false), ("PlayCastle", false) })
 		{
@@ -206,7 +206,7 @@ public class PlayerTests : Play
 		}
 	}
 
-	/// <summary>WeaponSword.DamageAgainst, the rows play doesn't reach (S1, S3, S4 and E1 hit with each deal, spell and
+	/// <summary>WeaponSword.DamageAgainst, the rows play doesn't reach (the other tests hit with each deal, spell and
 	/// passive alone): missing stamina over magic, a Barbaric Blow over magic, the passive's +1 after doubling, for every
 	/// knight and both ghosts, and for no one else.</summary>
 	[Fact]

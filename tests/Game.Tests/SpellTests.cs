@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Spells (S1), spell and passive pickups (S2, S3), deals (S4), orbs (S5) and shielders (S6).</summary>
+/// <summary>Spells, spell and passive pickups, deals, orbs and shielders.</summary>
 public class SpellTests : Play
 {
 	/// <summary>The dungeon of the first seed whose level holds the objects named.</summary>
@@ -48,7 +48,7 @@ public class SpellTests : Play
 	}
 
 	[Fact]
-	public void S1_WindWalkCostsMagicDimsTheIconsAndEnemiesForgetTheBoy()
+	public void WindWalkCostsMagicDimsTheIconsAndEnemiesForgetTheBoy()
 	{
 		Dungeon("Rat");
 		Cheat("ww", "aa", "bb", "rr", "tt", "ss");
@@ -72,7 +72,7 @@ public class SpellTests : Play
 	}
 
 	[Fact]
-	public void S1_ArmourTakesTheNextHitAndTheRuneReturnsIt()
+	public void ArmourTakesTheNextHitAndTheRuneReturnsIt()
 	{
 		Dungeon("Rat");
 		Cheat("aa", "rr");
@@ -103,7 +103,7 @@ public class SpellTests : Play
 	}
 
 	[Fact]
-	public void S1_BarbaricBlowHitsOnceWithFullStamina()
+	public void BarbaricBlowHitsOnceWithFullStamina()
 	{
 		Dungeon("Rat");
 		Cheat("bb");
@@ -127,7 +127,7 @@ public class SpellTests : Play
 	[Theory]
 	[InlineData("Stumper")]
 	[InlineData("Ghost")]
-	public void S1_TribalTrapIsAimedAndHoldsAnEnemyFiveSeconds(string name)
+	public void TribalTrapIsAimedAndHoldsAnEnemyFiveSeconds(string name)
 	{
 		Dungeon(name);
 		Cheat("tt");
@@ -159,7 +159,7 @@ public class SpellTests : Play
 	}
 
 	[Fact]
-	public void S1_SoulShockHalvesHealthKillsGhostsAndHurtsAStaggeringSpinner()
+	public void SoulShockHalvesHealthKillsGhostsAndHurtsAStaggeringSpinner()
 	{
 		Dungeon("Stumper", "Ghost");
 		Cheat("ss");
@@ -199,7 +199,7 @@ public class SpellTests : Play
 	}
 
 	[Fact]
-	public void S2_ASpellPickupGivesMaxMagicAndANewSpell()
+	public void ASpellPickupGivesMaxMagicAndANewSpell()
 	{
 		Dungeon();
 		PowerUp pickup = TakePickup(true);
@@ -218,7 +218,7 @@ public class SpellTests : Play
 	}
 
 	[Fact]
-	public void S3_APassivePickupGivesMaxStaminaAndANewPassive()
+	public void APassivePickupGivesMaxStaminaAndANewPassive()
 	{
 		Dungeon();
 		PowerUp pickup = TakePickup(false);
@@ -233,7 +233,7 @@ public class SpellTests : Play
 	}
 
 	[Fact]
-	public void S3_TrackTrapsAndSeeSecretsLightTheirParticles()
+	public void TrackTrapsAndSeeSecretsLightTheirParticles()
 	{
 		Dungeon("SecretWall");
 		Func<string, bool> lit = tag => All<ParticleSystem>().Where(p => p.CompareTag(tag)).All(p => p.enableEmission);
@@ -247,7 +247,7 @@ public class SpellTests : Play
 	}
 
 	[Fact]
-	public void S3_LightLeggedBoyDoesNotTriggerTraps()
+	public void LightLeggedBoyDoesNotTriggerTraps()
 	{
 		Dungeon("TrapTrigger");
 		Cheat("ww");
@@ -263,7 +263,7 @@ public class SpellTests : Play
 	}
 
 	[Fact]
-	public void S3_SwordsmanExterminatorAndVanquisherAddOneDamageToTheirFoes()
+	public void SwordsmanExterminatorAndVanquisherAddOneDamageToTheirFoes()
 	{
 		Dungeon("Rat");
 		Cheat("k2", "r2", "g2");
@@ -277,7 +277,7 @@ public class SpellTests : Play
 	}
 
 	[Fact]
-	public void S3_AreaAttackHurtsTheEnemiesAroundASwing()
+	public void AreaAttackHurtsTheEnemiesAroundASwing()
 	{
 		Dungeon("Rat");
 		Cheat("ara");
@@ -312,7 +312,7 @@ public class SpellTests : Play
 		{ "DmgFromMissingSp", "stamina you're missing" }, { "ExtraSpell", "extra spell now, but -1" }, { "ExtraPassive", "extra passive now, but -1" } };
 
 	[Fact]
-	public void S4_OneDealPerLevelWithItsFlagIconAndStats()
+	public void OneDealPerLevelWithItsFlagIconAndStats()
 	{
 		Dungeon();
 		Stand(West(Commands.Find("Businessman(Clone)"), 1.5f));
@@ -350,7 +350,7 @@ public class SpellTests : Play
 	[InlineData("OnlyMagicOrbs")]
 	[InlineData("ExtraSpell")]
 	[InlineData("ExtraPassive")]
-	public void S4_EachDealTakesEffect(string deal)
+	public void EachDealTakesEffect(string deal)
 	{
 		Dungeon("Rat", "TrapTrigger");
 		if (deal == "ExtraSpell" || deal == "ExtraPassive") TakePickup(deal == "ExtraSpell");
@@ -401,7 +401,7 @@ public class SpellTests : Play
 	}
 
 	[Fact]
-	public void S5_AnOrbFromABoxGivesOnePointAndCounts()
+	public void AnOrbFromABoxGivesOnePointAndCounts()
 	{
 		Dungeon();
 		Orb orb = null;
@@ -424,7 +424,7 @@ public class SpellTests : Play
 	}
 
 	[Fact]
-	public void S5_AMegaOrbFromAChestRefillsButAFullBoyLeavesIt()
+	public void AMegaOrbFromAChestRefillsButAFullBoyLeavesIt()
 	{
 		Dungeon();
 		OpenContainers("Chest");
@@ -444,7 +444,7 @@ public class SpellTests : Play
 	}
 
 	[Fact]
-	public void S6_ShieldersOrbitHitAnEnemyOnceAndAreFourAtMost()
+	public void ShieldersOrbitHitAnEnemyOnceAndAreFourAtMost()
 	{
 		Dungeon("Rat");
 		OpenContainers();
